@@ -1,0 +1,19 @@
+using UnityEngine.Events;
+using SQLite4Unity3d;
+using UnityEngine;
+
+public class INTEGREDIENT {
+
+	public INTEGREDIENT () {}
+
+	[PrimaryKey, AutoIncrement]
+	public int ST { get; set; }
+
+	public string ID { get; set; }
+
+	public string Name { get; set; }
+
+	public string IDP { get; set; }
+
+	public int Number { get; set; }
+}

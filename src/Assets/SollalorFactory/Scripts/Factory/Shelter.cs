@@ -1,0 +1,150 @@
+using DG.Tweening;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class Shelter : Drag, IBuildable
+{
+    public string ID;
+    public GameObject animal;
+    public GameObject border;
+    public GameObject pointUI;
+    public Transform[] point;
+    private SHELTER shelter;
+    [HideInInspector]
+    public INGAMESHELTER ingameshelter;
+    private DataManager dataManager;
+
+    public void Init(INGAMESHELTER _ingameshelter, Vector3 pos)
+    {
+        ingameshelter = _ingameshelter;
+        transform.position = pos;
+        Invoke("ChangedLayer", 0.6f);
+        OnDragEnd();
+    }
+
+    void Awake()
+    {
+        dataManager = GenericSingletonClass<DataManager>.Instance;
+        shelter = dataManager.GetShelter(ID);
+    }
+
+    public override void BeginDrag()
+    {
+        base.BeginDrag();
+    }
+
+    public override void OnDrag()
+    {
+        border.SetActive(false);
+        animal.SetActive(false);
+        base.OnDrag();
+    }
+
+    public override void OnDragEnd()
+    {
+        if (ConfirmTimeStart())
+        {
+            GetComponent<IBuildable>().Build();
+        }
+        base.OnDragEnd();
+        animal.SetActive(true);
+        border.SetActive(true);
+    }
+
+    public void Build()
+    {
+        if (ingameshelter != null)
+        {
+            Debug.Log("Update vị trí mới thành công");
+            ingameshelter = dataManager.UpdateBarnPosition(ingameshelter, transform.position.ToString());
+            for (int i = 0; i < animal.transform.childCount; i++)
+            {
+                Animal ani = animal.transform.GetChild(i).GetComponent<Animal>();
+                ani.UpdatePositionNew();
+            }
+            return;
+        }
+            
+        SHELTER shelter = dataManager.GetShelter(ID);
+        if (!GenericSingletonClass<GameManager>.Instance.UpdateGold(-shelter.Price))
+        {
+            Destroy(this.gameObject);
+            return;
+        };
+        dataManager.UpdateCenterStorage(shelter.ID, 1);
+        Debug.Log("Xây thành công barn");
+        ingameshelter = dataManager.CreateShelter(ID, transform.position.ToString(), 0);
+    }
+
+    public void Seed(string ID)
+    {
+        
+    }
+
+    public void HarvestField()
+    {
+        
+    }
+    public void MouseUp()
+    {
+
+        if (GenericSingletonClass<CameraController>.Instance.CheckCamera() || GenericSingletonClass<CameraController>.Instance.GetSpeed())
+        {
+            return;
+        }
+
+        GenericSingletonClass<CameraController>.Instance.MoveTarget(this.transform.position, DistanceX, DistanceY);
+        StartCoroutine(Touch());
+
+        if (animal.transform.childCount > 0)
+        {
+            Animal a = animal.transform.GetChild(0).GetComponent<Animal>();
+            
+            GenericSingletonClass<ShopController>.Instance.ShowShopFeed(pointUI.transform.position, a.animal, GetAllAnimalInShel());
+            GenericSingletonClass<SFXManager>.Instance.PlaySoundAnimal(a.animal.ID);
+        }
+    }
+    public List<Animal> GetAllAnimalInShel()
+    {
+        List<Animal> list = animal.GetComponentsInChildren<Animal>().ToList();
+        return list;
+    }
+    public bool IsCheckNumberAnimalInBarn()
+    {
+        bool a = false;
+        int AnimalCurrent = ingameshelter.NUMBERANIMAL;
+        int AnimalMax = shelter.AnimalMax;
+        if (AnimalCurrent < AnimalMax)
+        {
+            a = true;
+        }
+        return a;
+    }
+    public bool CheckIDAnimalAndIDShelter(string IDAnimal)
+    {
+
+        
+        if (ID == "M1" && IDAnimal != "A1") return false;
+        if (ID == "M2" && IDAnimal != "A2") return false;
+        if (ID == "M3" && IDAnimal != "A3") return false;
+        if (ID == "M4" && IDAnimal != "A4") return false;
+        if (ID == "M5" && IDAnimal != "A5") return false;
+        if (ID == "M6" && IDAnimal != "A6") return false;
+        if (ID == "A7" && IDAnimal != "A7") return false;
+        return true;
+    }
+
+    public Vector3 SetPositionStartAnimal()
+    {
+        int tmp = Random.Range(0, point.Length);
+        return this.point[tmp].position;
+    }
+
+    public void ReciveAnimal()
+    {
+        ingameshelter = dataManager.UpdateBarnNumberAnimal(ingameshelter, ingameshelter.NUMBERANIMAL +1);
+    }
+
+
+}

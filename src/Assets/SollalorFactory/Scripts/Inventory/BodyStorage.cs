@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BodyStorage : MonoBehaviour
+{
+    public Storage Storage;
+    void OnMouseUp()
+    {
+        Storage.OnMouseUp();
+    }
+
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class SelectCross : MonoBehaviour
+{
+    RaycastHit2D[] hit;
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            ChangedZ();
+        }
+    }
+
+    private void ChangedZ()
+    {
+        RaycastHit2D[] hit = Physics2D.RaycastAll(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+        if (hit.Length > 1)
+        {
+            for (int i = 0; i < hit.Length; i++)
+            {
+                GameObject gameObject = hit[i].collider.gameObject;
+                Vector3 pos = gameObject.transform.localPosition;
+                int j = Random.Range(0, hit.Length);
+                if (i == j)
+                {
+                    gameObject.transform.localPosition = new Vector3(pos.x, pos.y, -20);
+                }
+                else
+                {
+                    gameObject.transform.localPosition = new Vector3(pos.x, pos.y, 0);
+                }
+            }
+        }
+    }
+
+}

@@ -43,7 +43,7 @@ public class ItemShopIngame : MonoBehaviour
         ShopInGame.Instance.CaculatorBuy(shopingame);
     }
 
-    void OnRestock()
+    public void OnRestock()
     {
         ShopInGame.Instance.CaculatorRestock(shopingame);
     }

@@ -1,0 +1,6 @@
+public interface IBuildable
+{
+    void Build();
+    void Seed(string ID);
+    void HarvestField();
+}

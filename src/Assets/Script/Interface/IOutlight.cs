@@ -1,0 +1,5 @@
+public interface IOutlight
+{
+    void ShowOutLight();
+    void DisOutLight();
+}

@@ -1,0 +1,4 @@
+public interface IRotate
+{
+    void Rotate();
+}

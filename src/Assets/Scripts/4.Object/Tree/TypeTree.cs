@@ -1,0 +1,5 @@
+public enum TypeTree
+{
+    Trees,
+    Bush
+}

@@ -1,0 +1,6 @@
+public enum FieldState
+{
+    None,
+    Growing,
+    Harvest
+}

@@ -1,0 +1,6 @@
+public enum ProductionState
+{
+    Building,
+    BuildComplete,
+    Built
+}

@@ -1,0 +1,9 @@
+public enum NameItemResources
+{
+    Shelter,
+    Animal,
+    Machine,
+    TreeAndBush,
+    TreeDeco,
+    Item
+}

@@ -1,0 +1,51 @@
+// Stand-in of the Unity engine (headless): rendering and sound with no renderer or speaker — the components
+// keep what is set on them.
+namespace UnityEngine
+{
+    public class Sprite : Object { }
+    public class Shader : Object { }
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Shader shader;
+    }
+
+    public class Renderer : Component
+    {
+        Material mat;
+        public bool enabled = true;
+        public int sortingOrder;
+        public Material material { get => mat ?? (mat = new Material()); set => mat = value; }
+    }
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+    public class MeshRenderer : Renderer { }
+
+    public class Animator : Behaviour
+    {
+        readonly System.Collections.Generic.Dictionary<string, bool> bools = new System.Collections.Generic.Dictionary<string, bool>();
+        public string current;
+        public void Play(string stateName) => current = stateName;
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+    }
+    public class Animation : Behaviour
+    {
+        public string current;
+        public bool Play(string animation) { current = animation; return true; }
+    }
+
+    public class AudioClip : Object { }
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip, lastPlayed;
+        public bool mute, loop, isPlaying;
+        public float volume = 1f;
+        public void Play() { isPlaying = true; if (!mute) lastPlayed = clip; }
+        public void Stop() => isPlaying = false;
+        public void PlayOneShot(AudioClip c) { if (!mute) lastPlayed = c; }
+    }
+}

@@ -54,7 +54,7 @@ public class Dailyday : MonoBehaviour
             return;
         }
 
-        if (GenericSingletonClass<DataManager>.Instance.ListDailyActive().Count == 1)
+        if (GenericSingletonClass<DataManager>.Instance.ListDailyActive().Count == 1 && string.IsNullOrEmpty(GenericSingletonClass<DataManager>.Instance.ListDailyActive()[0].TIME))
         {
             GenericSingletonClass<DataManager>.Instance.SaveDailyDayFirst();
             return;
@@ -82,7 +82,7 @@ public class Dailyday : MonoBehaviour
         {
             Paneldailyday.SetActive(true);
             day = int_day;
-            Effect.GetComponent<RectTransform>().position = arr_icon[day].rectTransform.position;
+            Effect.GetComponent<RectTransform>().position = arr_icon[day - 1].rectTransform.position;
         }
     }
 

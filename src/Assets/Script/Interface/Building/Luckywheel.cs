@@ -132,13 +132,15 @@ public class Luckywheel : GenericSingletonClass<Luckywheel> {
         btnclose.gameObject.SetActive(false);
     }
     public void Bonus(int i) {
-        Debug.Log("thang duoc thuong la" + ID_product[Mathf.Abs(12 - i)]);
+        Debug.Log("thang duoc thuong la" + ID_product[(12 - i) % 12]);
         luckywheel = DataManager.Instance.UpdateLuckyWheel(luckywheel, System.DateTime.Now.ToString(), 0, luckywheel.GEM);
         CheckSpin();
-        ReciveBonus(ID_product[Mathf.Abs(12 - i)]);
+        ReciveBonus(ID_product[(12 - i) % 12]);
         btnclose.gameObject.SetActive(true);
     }
     public void BuySpin() {
+        if (!GameManager.Instance.UpdateGem(-luckywheel.GEM))
+            return;
         luckywheel = DataManager.Instance.UpdateLuckyWheel(luckywheel, 1, luckywheel.GEM + 2);
         CheckSpin();
     }

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class TreeAndBush : Drag
+public class TreeAndBush : Drag, IRotate
 {
     public string ID;
     public string IDBreak;
@@ -72,7 +72,10 @@ public class TreeAndBush : Drag
     {
         if (ConfirmTimeStart())
         {
-            CreateTreeAndBushInGame();
+            if (treesandbush == null)
+                CreateTreeAndBushInGame();
+            else
+                UPdatePosition();
         }
         base.OnDragEnd();
         collider.enabled = true;

@@ -131,7 +131,7 @@ public class Shelter : Drag, IBuildable
         if (ID == "M4" && IDAnimal != "A4") return false;
         if (ID == "M5" && IDAnimal != "A5") return false;
         if (ID == "M6" && IDAnimal != "A6") return false;
-        if (ID == "A7" && IDAnimal != "A7") return false;
+        if (ID == "M7" && IDAnimal != "A7") return false;
         return true;
     }
 

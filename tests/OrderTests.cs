@@ -12,7 +12,7 @@ public class OrderTests
     {
         var game = new Game(Level4);
         game.Do("tap 4 6", "wait 0.5");
-        Assert.Contains("HUD/Orders/Order1/Location: Hill Town", game.Screen()); // O1: wheat x2, 6 gold, 4 exp
+        Assert.Contains("HUD/Orders/Order1/Background/Location: Hill Town", game.Screen()); // O1: wheat x2, 6 gold, 4 exp
         game.Do("click Order1", "wait 0.5", "click Deliver", "wait 0.5");
         Assert.False(Game.Shown("Orders"));
         Assert.Equal(4, Game.Stock("FC1"));

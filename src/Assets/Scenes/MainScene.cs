@@ -401,10 +401,10 @@ public static class MainScene
             go.AddComponent<Image>();
             go.AddComponent<Button>();
             ItemOrder itemOrder = go.AddComponent<ItemOrder>();
-            itemOrder.tx_Location = Label("Location", go.transform);
-            itemOrder.tx_Gold = Label("Gold", go.transform);
-            itemOrder.tx_Exp = Label("Exp", go.transform);
             itemOrder.BackgroundEnabled = UI("Background", go.transform);
+            itemOrder.tx_Location = Label("Location", itemOrder.BackgroundEnabled.transform);
+            itemOrder.tx_Gold = Label("Gold", itemOrder.BackgroundEnabled.transform);
+            itemOrder.tx_Exp = Label("Exp", itemOrder.BackgroundEnabled.transform);
             itemOrder.Oclock = UI("Clock", go.transform);
             itemOrder.Tick = UI("Tick", go.transform);
             orders.grid_itemorder[i] = itemOrder;

@@ -173,6 +173,7 @@ public class Achievements : GenericSingletonClass<Achievements>
             if( minutes >= achievementConfig.MINUTES && number >= achievementConfig.NUMBER)
             {
                 DataManager.Instance.UpdateIngamAchievement(ingameachievement, achievementConfig.NUMBER);
+                isUpdate = true;
                 return true;
             }
             else

@@ -124,10 +124,9 @@ public static class MainScene
 
         shopController.panel_shop_feed = UI("Feed", canvasWorld, false);
         ShopFeed shopFeed = shopController.panel_shop_feed.AddComponent<ShopFeed>();
-        GameObject feed = ShopItems(shopController.panel_shop_feed, "FeedItem", 1, 1)[0];
+        GameObject feed = ShopItems(shopController.panel_shop_feed, "FeedItem", 1, 1, true)[0];
         feed.name = "FeedItem";
         shopFeed.icon = feed.GetComponent<Image>();
-        Img("Icon", feed.transform);
         shopController.arr_item_feed = new[] { feed };
         GameObject collect = UI("Collect", shopController.panel_shop_feed.transform);
         shopFeed.harvest = collect.AddComponent<Image>();
@@ -190,12 +189,13 @@ public static class MainScene
         }
     }
 
-    static GameObject[] ShopItems(GameObject panel, string prefix, int first, int count)
+    static GameObject[] ShopItems(GameObject panel, string prefix, int first, int count, bool iconChild = false)
     {
         var items = new GameObject[count];
         for (int i = 0; i < count; i++)
         {
             GameObject go = UI(prefix + (first + i), panel.transform);
+            if (iconChild) Img("Icon", go.transform); // ShopFeed dims the item's first child
             ItemShop item = go.AddComponent<ItemShop>();
             item.icon = go.AddComponent<Image>();
             item.tx_name = Label("Name", go.transform);

@@ -20,7 +20,6 @@ namespace UnityEngine
         readonly TextWriter output;
         readonly Stopwatch clock = new Stopwatch();
         Touch? held;
-        GameObject uiTarget;
         bool quit;
 
         public Player(Action buildScene, bool realTime = false, TextWriter output = null)
@@ -61,7 +60,7 @@ namespace UnityEngine
         public void Wait(float seconds)
         {
             int frames = (int)Math.Round(seconds / Step);
-            for (int i = 0; i < frames; i++) Frame(HeldStill(), uiTarget != null);
+            for (int i = 0; i < frames; i++) Frame(HeldStill());
         }
 
         List<Touch> HeldStill()
@@ -85,7 +84,7 @@ namespace UnityEngine
             {
                 if (lines.TryTake(out var line)) Execute(line);
                 else if (lines.IsCompleted) break;
-                else Frame(HeldStill(), uiTarget != null);
+                else Frame(HeldStill());
             }
             Quit();
         }
@@ -143,7 +142,7 @@ namespace UnityEngine
                     {
                         var p = Vector2Lerp(from, to, i / 10f);
                         held = T(p, TouchPhase.Moved, p - held.Value.position);
-                        Frame(new List<Touch> { held.Value }, uiTarget != null); yield return true;
+                        Frame(new List<Touch> { held.Value }); yield return true;
                     }
                     break;
                 }
@@ -152,8 +151,7 @@ namespace UnityEngine
                     if (held == null) break;
                     var end = T(held.Value.position, TouchPhase.Ended);
                     held = null;
-                    Frame(new List<Touch> { end }, uiTarget != null); yield return true;
-                    uiTarget = null;
+                    Frame(new List<Touch> { end }); yield return true;
                     break;
                 }
                 case "pinch":
@@ -175,8 +173,8 @@ namespace UnityEngine
                 }
                 case "click":
                 {
-                    var go = Find(parts[1]);
-                    if (go == null) { output.WriteLine("no UI object " + parts[1]); break; }
+                    var go = Touchable(parts[1]);
+                    if (go == null) break;
                     var p = UIScreen(go);
                     var data = new PointerEventData(EventSystem.current) { position = p, pressPosition = p };
                     EventSystem.touched = go;
@@ -191,8 +189,8 @@ namespace UnityEngine
                 }
                 case "drag":
                 {
-                    var go = Find(parts[1]);
-                    if (go == null) { output.WriteLine("no UI object " + parts[1]); break; }
+                    var go = Touchable(parts[1]);
+                    if (go == null) break;
                     var from = UIScreen(go);
                     var to = ToScreen(F(parts[2]), F(parts[3]));
                     var data = new PointerEventData(EventSystem.current) { position = from, pressPosition = from, pointerPress = go };
@@ -246,6 +244,14 @@ namespace UnityEngine
 
         static Vector2 Vector2Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * t;
         static Vector2 UIScreen(GameObject go) => Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : Vector2.zero;
+
+        GameObject Touchable(string name)
+        {
+            var go = Find(name);
+            if (go == null) output.WriteLine("no UI object " + name);
+            else if (go.GetComponent<Graphic>() is Graphic g && !g.raycastTarget) { output.WriteLine(name + " does not take touches"); return null; }
+            return go;
+        }
 
         /// <summary>An active scene object by its path from the root, or by a path ending, or by name.</summary>
         public static GameObject Find(string name)

@@ -13,11 +13,17 @@ public sealed class Game
     public readonly Player Player;
     public readonly StringWriter Log = new StringWriter();
     public readonly string SaveDirectory;
+    readonly string home;
 
     /// <summary>Starts a new player's game; prepare may change the save (SQL on DataInGame.db) before the start.</summary>
-    public Game(params string[] prepareSave)
+    public Game(params string[] prepareSave) : this(Path.Combine(Path.GetTempPath(), "farm-tests", Guid.NewGuid().ToString("N")), prepareSave) { }
+
+    /// <summary>Starts again on the save and preferences that an earlier game left.</summary>
+    public Game(Game previous) : this(previous.home, new string[0]) { }
+
+    Game(string home, string[] prepareSave)
     {
-        string home = Path.Combine(Path.GetTempPath(), "farm-tests", Guid.NewGuid().ToString("N"));
+        this.home = home;
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
         SaveDirectory = Application.persistentDataPath;
         if (prepareSave.Length > 0)

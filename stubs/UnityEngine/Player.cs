@@ -211,6 +211,7 @@ namespace UnityEngine
                         Frame(new List<Touch> { T(p, TouchPhase.Moved, p - last) }, true); yield return true;
                         last = p;
                     }
+                    Frame(new List<Touch> { T(to, TouchPhase.Stationary) }, true); yield return true; // the finger rests before it lifts
                     EventSystem.Execute<IEndDragHandler>(dragged, h => h.OnEndDrag(data));
                     EventSystem.Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
                     Frame(new List<Touch> { T(to, TouchPhase.Ended) }, true); yield return true;

@@ -75,8 +75,8 @@ public class GameManager : GenericSingletonClass<GameManager>
             tx_level.text = "" + Level;
         }
 
-        tx_storageSilo.text = txm_NumberSilo + "/" + storage.FIELDSTORAGEMAX;
-        tx_storageBarn.text = txm_NumberBarn + "/" + storage.BARNSTORAGEMAX;
+        tx_storageSilo.text = datamanager.CheckFullFieldStorage() + "/" + storage.FIELDSTORAGEMAX;
+        tx_storageBarn.text = datamanager.CheckFullBarnStorage() + "/" + storage.BARNSTORAGEMAX;
     }
 
     #region UPDATE RESOURCES

@@ -88,6 +88,7 @@ public class Drag : MonoBehaviour {
         count = 0;
     }
     public void ComeBackPosition() {
+        transform.position = pos_Start;
         iTween.MoveTo(gameObject, pos_Start, 0.5f);
         OnDragEnd();
     }

@@ -150,8 +150,9 @@ namespace UnityEngine
                 mb.started = true;
                 if (Send(mb, "Start") is IEnumerator routine) StartCoroutine(mb, routine);
             }
-            // Unity leaves the order of Update calls open; here the newest object updates first.
-            foreach (var mb in Behaviours().Where(b => b.started).Reverse().ToList())
+            // Unity leaves the order of Update calls open; here the newest object updates first, after the
+            // project's script execution order.
+            foreach (var mb in Behaviours().Where(b => b.started).Reverse().OrderBy(b => Order(b.GetType())).ToList())
                 if (!mb.destroyed && mb.isActiveAndEnabled) Send(mb, "Update");
             RunInvokes();
             RunCoroutines(false);
@@ -166,6 +167,9 @@ namespace UnityEngine
             objects.RemoveAll(o => o.destroyed);
             if (LoadRequested) LoadScene();
         }
+
+        internal static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
+        static int Order(Type type) => ExecutionOrder.TryGetValue(type, out int order) ? order : 0;
 
         static List<MonoBehaviour> Behaviours()
         {

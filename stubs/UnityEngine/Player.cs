@@ -30,6 +30,9 @@ namespace UnityEngine
             Debug.Out = this.output;
         }
 
+        /// <summary>The project's script execution order: scripts with a higher order update later.</summary>
+        public static void SetExecutionOrder(Type script, int order) => Engine.ExecutionOrder[script] = order;
+
         static float Step => 1f / Math.Max(1, Application.targetFrameRate);
 
         /// <summary>Loads scene 0: builds it, then Awake and OnEnable on every active component.</summary>

@@ -24,7 +24,12 @@ public static class MainScene
         camera.orthographicSize = 7;
         CameraController cameraController = cam.AddComponent<CameraController>();
         cameraController.MainCamera = camera;
-        cameraController._camera = camera;
+        cameraController._camera = Go("Pan Camera", null, new Vector3(0, 0, -10)).AddComponent<Camera>();
+        cameraController._camera.orthographicSize = 7;
+        // the project's script execution order: the camera sees the touch before moving and tapping use it
+        Player.SetExecutionOrder(typeof(CameraController), 100);
+        Player.SetExecutionOrder(typeof(MoveBuilding), 200);
+        Player.SetExecutionOrder(typeof(SelectShelter), 300);
         cameraController.Boundaries = cam.AddComponent<ProCamera2DNumericBoundaries>();
         cameraController.path = Path(cam, "Path", new Vector3(0, 0, -10), new Vector3(4, 2, -10), new Vector3(0, 0, -10));
 

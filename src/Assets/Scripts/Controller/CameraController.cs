@@ -258,7 +258,7 @@ public class CameraController : GenericSingletonClass<CameraController> {
 				isInertia = true;
 				GenericSingletonClass<ShopController>.Instance.ResetCanvas();
 				var currentRay = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
-				var curPosition = transform.position - (_camera.ScreenToWorldPoint (currentRay) - _camera.ScreenToWorldPoint (currentRay - (Vector3)touch.deltaPosition));
+				var curPosition = _camera.ScreenToWorldPoint (currentRay) + offset;
 				transform.position = curPosition;
 				speed = Vector2.Distance (Input.mousePosition, pos) * 0.5f * MainCamera.orthographicSize / MaxZoom;
 				speed = Mathf.Clamp (speed, 0f, 60 + (MainCamera.orthographicSize - 6)*5);

@@ -18,7 +18,6 @@ public class MoveBuilding : GenericSingletonClass<MoveBuilding> {
     void Update() {
         if (Input.touchCount == 1) {
             if (Input.GetMouseButtonDown(0)) {
-                CameraController.Instance.CheckIsPointer();
                 if (CameraController.Instance.isPointer || CameraController.Instance.IsUiMove)
                     return;
                 BeginMove();

@@ -10,14 +10,17 @@ public class ShopTests
     public void ShopOpensSwitchesTabsAndBuildsWhatIsDraggedOutPaidInGold()
     {
         var game = new Game();
+        Assert.False(Game.Shown("HUD/Shop/Window"));
         game.Do("click ShopButton", "wait 0.5");
         Assert.Equal("Showshop", Object.FindObjectOfType<ShopController>().GetComponent<Animation>().current);
+        Assert.True(Game.Shown("HUD/Shop/Window"));
         Assert.True(Notice("ShopButton") && Notice("TabBuildings") && Notice("TabAnimals") && Notice("TabMachines"));
 
         game.Do("click TabMachines", "wait 0.5");
-        Assert.True(Game.Shown("HUD/Shop/Machines"));
-        Assert.False(Game.Shown("HUD/Shop/Buildings"));
+        Assert.True(Game.Shown("HUD/Shop/Window/Machines"));
+        Assert.False(Game.Shown("HUD/Shop/Window/Buildings"));
         game.Do("drag F1 0 0", "wait 1");
+        Assert.False(Game.Shown("HUD/Shop/Window")); // hidden while the machine is placed
         Assert.Equal("(0.0, 0.0, 0.0)", Game.Data.GetProduction().Single(p => p.ID == "F1").POSITION);
         Assert.False(Notice("TabMachines")); // the one feed mill allowed is built
 

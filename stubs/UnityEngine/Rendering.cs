@@ -34,8 +34,32 @@ namespace UnityEngine
     }
     public class Animation : Behaviour
     {
+        readonly System.Collections.Generic.Dictionary<string, AnimationClip> clips = new System.Collections.Generic.Dictionary<string, AnimationClip>();
         public string current;
-        public bool Play(string animation) { current = animation; return true; }
+        public void AddClip(AnimationClip clip, string newName) => clips[newName] = clip;
+        /// <summary>Plays a clip: its curves take their end values (only GameObject "m_IsActive" curves act here).</summary>
+        public bool Play(string animation)
+        {
+            current = animation;
+            if (!clips.TryGetValue(animation, out var clip)) return false;
+            foreach (var (path, property, curve) in clip.curves)
+            {
+                var target = path == "" ? transform : transform.GetChild(path);
+                if (property == "m_IsActive" && target != null) target.gameObject.SetActive(curve.end != 0);
+            }
+            return true;
+        }
+    }
+    public class AnimationClip : Object
+    {
+        internal readonly System.Collections.Generic.List<(string, string, AnimationCurve)> curves = new System.Collections.Generic.List<(string, string, AnimationCurve)>();
+        public bool legacy;
+        public void SetCurve(string relativePath, System.Type type, string propertyName, AnimationCurve curve) => curves.Add((relativePath, propertyName, curve));
+    }
+    public class AnimationCurve
+    {
+        internal float end;
+        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => new AnimationCurve { end = value };
     }
 
     public class AudioClip : Object { }

@@ -95,9 +95,12 @@ public static class MainScene
     // ---------------- shop ----------------
     static void BuildShop(GameObject managers)
     {
-        GameObject shop = UI("Shop", hud);
-        shop.AddComponent<Animation>();
-        ShopController shopController = shop.AddComponent<ShopController>();
+        GameObject shopRoot = UI("Shop", hud);
+        Animation animation = shopRoot.AddComponent<Animation>();
+        animation.AddClip(ActiveClip("Window", true), "Showshop");
+        animation.AddClip(ActiveClip("Window", false), "Hideshop");
+        ShopController shopController = shopRoot.AddComponent<ShopController>();
+        GameObject shop = UI("Window", shopRoot.transform, false);
         shopController.bt_shop = Btn("ShopButton", hud, null);
         shopController.canvas_shop_wold = canvasWorld.gameObject;
         string[] tabs = { "Buildings", "Animals", "Machines", "Trees", "Bushes" };
@@ -192,6 +195,13 @@ public static class MainScene
             piWait.emty = UI("Empty", piWait.transform);
             shopProduct.arr_piwait[i] = piWait;
         }
+    }
+
+    static AnimationClip ActiveClip(string path, bool active)
+    {
+        AnimationClip clip = new AnimationClip { legacy = true };
+        clip.SetCurve(path, typeof(GameObject), "m_IsActive", AnimationCurve.Constant(0, 0.5f, active ? 1 : 0));
+        return clip;
     }
 
     static GameObject[] ShopItems(GameObject panel, string prefix, int first, int count, bool iconChild = false)
@@ -746,6 +756,7 @@ public static class MainScene
             tree.skeleton = go.AddComponent<SkeletonAnimation>();
             tree.statetree = new GameObject[5];
             for (int j = 0; j < 5; j++) tree.statetree[j] = Go("State" + j, go.transform);
+            tree.statetree[4].SetActive(false);
             GameObject body = Go("Body", go.transform);
             Box(body, 1.5f, 1.5f);
             body.AddComponent<ItemTreeAndBush>().treeandbush = tree;

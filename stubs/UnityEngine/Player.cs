@@ -41,6 +41,7 @@ namespace UnityEngine
             Time.time = 0;
             Engine.LoadScene();
             clock.Start();
+            Frame();
         }
 
         /// <summary>Runs one frame with the given touches.</summary>

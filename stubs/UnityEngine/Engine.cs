@@ -96,7 +96,7 @@ namespace UnityEngine
                 foreach (var c in g.components.ToList()) if (c is MonoBehaviour mb && mb.enabled && g.activeInHierarchy) Enable(mb);
             }
         }
-        internal static void Deactivate(GameObject go, bool beforeChange = true)
+        internal static void Deactivate(GameObject go)
         {
             if (Building || go.isAsset) return;
             foreach (var g in Hierarchy(go).ToList())
@@ -335,7 +335,7 @@ namespace UnityEngine
         {
             for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly) yield return f;
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly) yield return f;
         }
 
         static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
@@ -354,7 +354,7 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)) return true;
             if (t.IsArray) return Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
-            return t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
+            return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
         }
 
         static object CopyValue(object value, Dictionary<Object, Object> map)

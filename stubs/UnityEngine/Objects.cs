@@ -192,7 +192,7 @@ namespace UnityEngine
             if (worldPositionStays) position = world;
             bool isActive = gameObject.activeInHierarchy;
             if (!wasActive && isActive) Engine.Activate(gameObject);
-            else if (wasActive && !isActive) Engine.Deactivate(gameObject, false);
+            else if (wasActive && !isActive) Engine.Deactivate(gameObject);
         }
         public void Translate(Vector3 v) => position += v;
         public void Rotate(Vector3 eulers) => localEulerAngles = euler + eulers;

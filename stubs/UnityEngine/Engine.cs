@@ -91,10 +91,11 @@ namespace UnityEngine
         {
             if (Building || go.isAsset) return;
             foreach (var g in Hierarchy(go).ToList())
-            {
-                if (!g.activeInHierarchy) continue;
-                foreach (var c in g.components.ToList()) if (c is MonoBehaviour mb && mb.enabled && g.activeInHierarchy) Enable(mb);
-            }
+                foreach (var c in g.components.ToList()) if (c is MonoBehaviour mb && g.activeInHierarchy) WakeOrEnable(mb);
+        }
+        static void WakeOrEnable(MonoBehaviour mb)
+        {
+            if (!mb.awoken) Wake(mb); else if (mb.enabled) Enable(mb);
         }
         internal static void Deactivate(GameObject go)
         {
@@ -131,7 +132,7 @@ namespace UnityEngine
             finally { Building = false; }
             foreach (var go in objects.ToList())
                 if (!go.destroyed && !go.isAsset && go.activeInHierarchy)
-                    foreach (var c in go.components.ToList()) if (c is MonoBehaviour mb && go.activeInHierarchy) { if (!mb.awoken) Wake(mb); else if (mb.enabled) Enable(mb); }
+                    foreach (var c in go.components.ToList()) if (c is MonoBehaviour mb && go.activeInHierarchy) WakeOrEnable(mb);
         }
 
         internal static void MarkAsset(GameObject go)
@@ -295,9 +296,7 @@ namespace UnityEngine
             foreach (var pair in map.ToList())
                 if (pair.Key is Component src && !(src is Transform)) CopyFields(src, (Component)pair.Value, map);
             if (parent != null) clone.trans.SetParent(parent, worldPositionStays);
-            if (!Building && clone.activeInHierarchy)
-                foreach (var g in Hierarchy(clone).ToList())
-                    foreach (var c in g.components.ToList()) if (g.activeInHierarchy) Wake(c);
+            Activate(clone);
             return original is GameObject ? clone : map[original];
         }
 

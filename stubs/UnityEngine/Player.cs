@@ -96,7 +96,7 @@ namespace UnityEngine
         /// <summary>Runs one command; false once the game has quit.</summary>
         public bool Execute(string line)
         {
-            foreach (var _ in Command(line)) { }
+            Command(line);
             return !quit;
         }
 
@@ -114,10 +114,10 @@ namespace UnityEngine
         static Touch T(Vector2 p, TouchPhase phase, Vector2 delta = default, int finger = 0)
             => new Touch { fingerId = finger, position = p, phase = phase, deltaPosition = delta };
 
-        IEnumerable<bool> Command(string line)
+        void Command(string line)
         {
             var parts = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length == 0 || parts[0].StartsWith("#")) yield break;
+            if (parts.Length == 0 || parts[0].StartsWith("#")) return;
             string cmd = parts[0].ToLowerInvariant();
             output.WriteLine("> " + line.Trim());
             switch (cmd)
@@ -125,15 +125,15 @@ namespace UnityEngine
                 case "tap":
                 {
                     var p = ToScreen(F(parts[1]), F(parts[2]));
-                    Frame(new List<Touch> { T(p, TouchPhase.Began) }); yield return true;
-                    Frame(new List<Touch> { T(p, TouchPhase.Ended) }); yield return true;
+                    Frame(new List<Touch> { T(p, TouchPhase.Began) });
+                    Frame(new List<Touch> { T(p, TouchPhase.Ended) });
                     break;
                 }
                 case "hold":
                 {
                     var p = ToScreen(F(parts[1]), F(parts[2]));
                     held = T(p, TouchPhase.Began);
-                    Frame(new List<Touch> { held.Value }); yield return true;
+                    Frame(new List<Touch> { held.Value });
                     Wait(F(parts[3]));
                     break;
                 }
@@ -146,7 +146,7 @@ namespace UnityEngine
                     {
                         var p = Vector2Lerp(from, to, i / 10f);
                         held = T(p, TouchPhase.Moved, p - held.Value.position);
-                        Frame(new List<Touch> { held.Value }); yield return true;
+                        Frame(new List<Touch> { held.Value });
                     }
                     break;
                 }
@@ -155,7 +155,7 @@ namespace UnityEngine
                     if (held == null) break;
                     var end = T(held.Value.position, TouchPhase.Ended);
                     held = null;
-                    Frame(new List<Touch> { end }); yield return true;
+                    Frame(new List<Touch> { end });
                     break;
                 }
                 case "pinch":
@@ -164,15 +164,15 @@ namespace UnityEngine
                     var c = new Vector2(Screen.width / 2f, Screen.height / 2f);
                     float d0 = 100, d1 = 100 * f;
                     Vector2 a = c - new Vector2(d0, 0), b = c + new Vector2(d0, 0);
-                    Frame(new List<Touch> { T(a, TouchPhase.Began), T(b, TouchPhase.Began, default, 1) }); yield return true;
+                    Frame(new List<Touch> { T(a, TouchPhase.Began), T(b, TouchPhase.Began, default, 1) });
                     for (int i = 1; i <= 10; i++)
                     {
                         float d = d0 + (d1 - d0) * i / 10f;
                         Vector2 na = c - new Vector2(d, 0), nb = c + new Vector2(d, 0);
-                        Frame(new List<Touch> { T(na, TouchPhase.Moved, na - a), T(nb, TouchPhase.Moved, nb - b, 1) }); yield return true;
+                        Frame(new List<Touch> { T(na, TouchPhase.Moved, na - a), T(nb, TouchPhase.Moved, nb - b, 1) });
                         a = na; b = nb;
                     }
-                    Frame(new List<Touch> { T(a, TouchPhase.Ended), T(b, TouchPhase.Ended, default, 1) }); yield return true;
+                    Frame(new List<Touch> { T(a, TouchPhase.Ended), T(b, TouchPhase.Ended, default, 1) });
                     break;
                 }
                 case "click":
@@ -183,11 +183,11 @@ namespace UnityEngine
                     var data = new PointerEventData(EventSystem.current) { position = p, pressPosition = p };
                     EventSystem.touched = go;
                     EventSystem.Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-                    Frame(new List<Touch> { T(p, TouchPhase.Began) }, true); yield return true;
-                    Frame(new List<Touch> { T(p, TouchPhase.Stationary) }, true); yield return true;
+                    Frame(new List<Touch> { T(p, TouchPhase.Began) }, true);
+                    Frame(new List<Touch> { T(p, TouchPhase.Stationary) }, true);
                     EventSystem.Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
                     EventSystem.Execute<IPointerClickHandler>(go, h => h.OnPointerClick(data));
-                    Frame(new List<Touch> { T(p, TouchPhase.Ended) }, true); yield return true;
+                    Frame(new List<Touch> { T(p, TouchPhase.Ended) }, true);
                     EventSystem.touched = null;
                     break;
                 }
@@ -200,7 +200,7 @@ namespace UnityEngine
                     var data = new PointerEventData(EventSystem.current) { position = from, pressPosition = from, pointerPress = go };
                     EventSystem.touched = go;
                     EventSystem.Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-                    Frame(new List<Touch> { T(from, TouchPhase.Began) }, true); yield return true;
+                    Frame(new List<Touch> { T(from, TouchPhase.Began) }, true);
                     var dragged = EventSystem.Execute<IBeginDragHandler>(go, h => h.OnBeginDrag(data)) ?? go;
                     data.pointerDrag = dragged;
                     var last = from;
@@ -210,13 +210,13 @@ namespace UnityEngine
                         data.delta = p - last;
                         data.position = p;
                         EventSystem.Execute<IDragHandler>(dragged, h => h.OnDrag(data));
-                        Frame(new List<Touch> { T(p, TouchPhase.Moved, p - last) }, true); yield return true;
+                        Frame(new List<Touch> { T(p, TouchPhase.Moved, p - last) }, true);
                         last = p;
                     }
-                    Frame(new List<Touch> { T(to, TouchPhase.Stationary) }, true); yield return true; // the finger rests before it lifts
+                    Frame(new List<Touch> { T(to, TouchPhase.Stationary) }, true); // the finger rests before it lifts
                     EventSystem.Execute<IEndDragHandler>(dragged, h => h.OnEndDrag(data));
                     EventSystem.Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
-                    Frame(new List<Touch> { T(to, TouchPhase.Ended) }, true); yield return true;
+                    Frame(new List<Touch> { T(to, TouchPhase.Ended) }, true);
                     EventSystem.touched = null;
                     break;
                 }
@@ -225,12 +225,12 @@ namespace UnityEngine
                     var field = Find(parts[1])?.GetComponent<InputField>();
                     if (field == null) { output.WriteLine("no InputField " + parts[1]); break; }
                     field.text = string.Join(" ", parts.Skip(2));
-                    Frame(); yield return true;
+                    Frame();
                     break;
                 }
                 case "key":
                     Input.keyDown = (KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true);
-                    Frame(); yield return true;
+                    Frame();
                     break;
                 case "wait":
                     Wait(F(parts[1]));

@@ -705,8 +705,7 @@ public static class MainScene
             shelter.pointUI = Go("PointUI", go.transform, new Vector3(0, 2.5f, 0));
             shelter.point = new Transform[3];
             for (int j = 0; j < 3; j++) shelter.point[j] = Go("Point" + j, go.transform, new Vector3(j - 1, 0.5f * (j % 2), 0)).transform;
-            GameObject body = Go("Body", go.transform);
-            Box(body, 3, 3);
+            GameObject body = Body(go, 3);
             body.AddComponent<Shel>().shelter = shelter;
             Distances(shelter);
             Prefab(NameItemResources.Shelter, go);
@@ -738,8 +737,7 @@ public static class MainScene
                 done.AddComponent<SpriteRenderer>();
                 done.AddComponent<ProductDone>();
             }
-            GameObject body = Go("Body", go.transform);
-            Box(body, 3, 3);
+            GameObject body = Body(go, 3);
             body.AddComponent<ItemProduction>().production = production;
             Distances(production);
             Prefab(NameItemResources.Machine, go);
@@ -757,8 +755,7 @@ public static class MainScene
             tree.statetree = new GameObject[5];
             for (int j = 0; j < 5; j++) tree.statetree[j] = Go("State" + j, go.transform);
             tree.statetree[4].SetActive(false);
-            GameObject body = Go("Body", go.transform);
-            Box(body, 1.5f, 1.5f);
+            GameObject body = Body(go, 1.5f);
             body.AddComponent<ItemTreeAndBush>().treeandbush = tree;
             body.AddComponent<HarvestTree>().treeandbush = tree;
             Distances(tree);
@@ -776,8 +773,7 @@ public static class MainScene
             deco.AnimationBreak = "break";
             deco.Effect = Go("Effect", go.transform);
             deco.Effect.SetActive(false);
-            GameObject body = Go("Body", go.transform);
-            Box(body, 1.5f, 1.5f);
+            GameObject body = Body(go, 1.5f);
             body.AddComponent<ItemTree>().treeDeco = deco;
             Distances(deco);
             Prefab(NameItemResources.TreeDeco, go);
@@ -795,6 +791,13 @@ public static class MainScene
         collect.AddComponent<SpriteRenderer>();
         collect.AddComponent<HarvestAnimal>();
         Prefab(NameItemResources.Item, collect);
+    }
+
+    static GameObject Body(GameObject go, float size)
+    {
+        GameObject body = Go("Body", go.transform);
+        Box(body, size, size);
+        return body;
     }
 
     static void Distances(Drag drag)

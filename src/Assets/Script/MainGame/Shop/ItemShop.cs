@@ -19,45 +19,24 @@ public class ItemShop : DragUI
     #region ShowData
     public bool ShowDataShelter(SHELTER shelter)
     {
-        if (shelter == null)
-        {
-            gameObject.SetActive(false);
-            return false;
-        }
-        ShowItem(shelter.ID, shelter.Name, shelter.Lv_UnLock, true);
-        ShowPrice(shelter.Price);
-        return !IsLock();
+        return shelter == null ? Hide() : ShowBuilding(shelter.ID, shelter.Name, shelter.Lv_UnLock, shelter.Price);
     }
 
     public bool ShowDataAnimal(ANIMAL animal)
     {
-        if (animal == null)
-        {
-            gameObject.SetActive(false);
-            return false;
-        }
-        ShowItem(animal.ID, animal.Name, animal.Lv_Unlock, true);
-        ShowPrice(animal.Price);
-        return !IsLock();
+        return animal == null ? Hide() : ShowBuilding(animal.ID, animal.Name, animal.Lv_Unlock, animal.Price);
     }
 
     public bool ShowDataMachines(PRODUCTION production)
     {
-        if (production == null)
-        {
-            gameObject.SetActive(false);
-            return false;
-        }
-        ShowItem(production.ID, production.Name, production.Lv_Unlock, true);
-        ShowPrice(production.Price);
-        return !IsLock();
+        return production == null ? Hide() : ShowBuilding(production.ID, production.Name, production.Lv_Unlock, production.Price);
     }
 
     public void ShowDataCrop(CROP crop)
     {
         if (crop == null)
         {
-            gameObject.SetActive(false);
+            Hide();
             return;
         }
         ShowItem(crop.ID, crop.Name, crop.Lv_UnLock, false);
@@ -68,7 +47,7 @@ public class ItemShop : DragUI
     {
         if (animal == null)
         {
-            gameObject.SetActive(false);
+            Hide();
             return;
         }
         ShowItem(animal.IDFeed, animal.NameFeed, 0, false);
@@ -79,7 +58,7 @@ public class ItemShop : DragUI
     {
         if (crop == null)
         {
-            gameObject.SetActive(false);
+            Hide();
             return;
         }
         ShowItem(crop.ID, crop.Name, crop.Lv_UnLock, false);
@@ -90,7 +69,7 @@ public class ItemShop : DragUI
     {
         if (product == null)
         {
-            gameObject.SetActive(false);
+            Hide();
             return;
         }
         ShowItem(product.ID, product.Name, product.Lv_UnLock, false);
@@ -99,6 +78,19 @@ public class ItemShop : DragUI
         {
             icon.sprite = sprite;
         }
+    }
+
+    bool Hide()
+    {
+        gameObject.SetActive(false);
+        return false;
+    }
+
+    bool ShowBuilding(string _ID, string _name, int _lv_unlock, int price)
+    {
+        ShowItem(_ID, _name, _lv_unlock, true);
+        ShowPrice(price);
+        return !IsLock();
     }
 
     void ShowItem(string _ID, string _name, int _lv_unlock, bool _isCheckMax)

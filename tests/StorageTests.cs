@@ -45,7 +45,10 @@ public class StorageTests
         Assert.Contains("HUD/StorageDialog/Text: " + Game.Data.GetContent(14), game.Screen());
         Assert.Equal(50, Game.Data.Getstorage().BARNSTORAGEMAX);
 
-        game.Do("click Item1/BuyGem", "click Item2/BuyGem", "click Item3/BuyGem", "wait 0.5");
+        game.Do("click Item1/BuyGem", "wait 0.5", "click UpgradePanel/Confirm", "wait 0.5");
+        Assert.Equal(50, Game.Data.Getstorage().BARNSTORAGEMAX);
+        Assert.Equal(1, Game.Stock("S8"));
+        game.Do("click Item2/BuyGem", "click Item3/BuyGem", "wait 0.5");
         Assert.Equal(85, Game.Gem);
         Assert.Equal(1, Game.Stock("S10"));
         game.Do("click UpgradePanel/Confirm", "wait 0.5");

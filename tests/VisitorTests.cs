@@ -55,6 +55,16 @@ public class VisitorTests
     }
 
     [Fact]
+    public void WithNoneInTheYardAVisitorComesWithinFiveMinutes()
+    {
+        var game = new Game(Level3);
+        game.Do("wait 290");
+        Assert.All(Visitors, v => Assert.Equal(PersonNPC.State.None, v.state));
+        game.Do("wait 25");
+        Assert.Single(Visitors, v => v.state == PersonNPC.State.InHouse);
+    }
+
+    [Fact]
     public void NoVisitorComesAtLevelOne()
     {
         var game = new Game();

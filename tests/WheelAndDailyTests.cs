@@ -52,8 +52,10 @@ public class WheelAndDailyTests
     [Fact]
     public void TheDaysSpinUsedAndTooFewGemsForAnother()
     {
-        var game = new Game("UPDATE LUCKYWHEEL SET ACTIVE = 0, TIME = '" + Time(0) + "'", "UPDATE STORAGE SET GEM = 1");
-        game.Do("tap -4 6", "wait 0.5", "click Spin", "wait 1");
+        var game = new Game("UPDATE LUCKYWHEEL SET ACTIVE = 0, STAR = 2, TIME = '" + Time(0) + "'", "UPDATE STORAGE SET GEM = 1");
+        game.Do("tap -4 6", "wait 0.5");
+        Assert.True(Game.Shown("LuckyWheel/Star2") && !Game.Shown("LuckyWheel/Star3"));
+        game.Do("click Spin", "wait 1");
         Assert.Equal(0f, Luckywheel.Instance.itemcircle.speed);
         game.Do("click NewSpin", "wait 0.5");
         Assert.Contains("HUD/Dialog/Text: Not enough gems", game.Screen());

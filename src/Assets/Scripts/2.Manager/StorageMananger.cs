@@ -174,7 +174,7 @@ public class StorageMananger : GenericSingletonClass<StorageMananger>
     }
     private void ConfirmStorage(List<UPGRADESTORAGE> ls)
     {
-        isUpgrade = false;
+        isUpgrade = true;
         actionConfirmUpgrade = null;
         if(ls[0].NAMESTORAGE == "FIELD")
         {
@@ -192,9 +192,9 @@ public class StorageMananger : GenericSingletonClass<StorageMananger>
             {
                 grid_item_upgrade.transform.GetChild(i).gameObject.SetActive(true);
                 ItemUpgradestorage ii = grid_item_upgrade.transform.GetChild(i).GetComponent<ItemUpgradestorage>();
-                if(ii.Init(ls[i]))
+                if(!ii.Init(ls[i]))
                 {
-                    isUpgrade = true;
+                    isUpgrade = false;
                 }
             }
 

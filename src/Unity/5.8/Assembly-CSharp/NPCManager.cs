@@ -42,7 +42,7 @@ public class NPCManager : GenericSingletonClass<NPCManager>
                 StartCoroutine(gridNPCpoint.transform.GetChild(ex).GetComponent<PersonNPC>().MoveInHouse());
                 GenericSingletonClass<Achievements>.Instance.FriendlyNeighbor();
             }
-            if (countNPC == 1)
+            if (countNPC <= 1)
             {
                 time = 60 * 5f;
             }

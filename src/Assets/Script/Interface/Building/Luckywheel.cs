@@ -89,6 +89,7 @@ public class Luckywheel : GenericSingletonClass<Luckywheel> {
         }
         CheckTime();
         CheckSpin();
+        CheckStar();
     }
     public void CheckTime() {
         //Kiểm tra nếu đã sang ngày mới thì tiến hành update lại số lượt quay vòng quay

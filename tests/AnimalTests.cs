@@ -23,7 +23,7 @@ public class AnimalTests
         game.Do("click HUD/BuyDialog/OK", "wait 0.5", "tap " + At(chicken), "wait 0.5");
         Assert.Equal(1, chicken.ingameanimal.STATE);
         Assert.Contains("WorldCanvas/TimeLeft/Name: Chicken", game.Screen());
-
+        Assert.InRange(UnityEngine.Player.Find("WorldCanvas/Feed").transform.position.y - chicken.transform.position.y, 0, 5); // above it
         game.Do("click Skip", "wait 1", "tap 0 0", "wait 0.5", "drag Collect " + At(chicken), "wait 1", "quit");
         Assert.Equal(98, Game.Gem);
         Assert.Equal(1, Game.Stock("G1"));

@@ -30,10 +30,13 @@ public class MoveAndCameraTests
     [Fact]
     public void OkOnAnotherBuildingPutsItBack()
     {
-        var game = new Game();
+        var game = new Game("INSERT INTO TREESANDBUSH (ID, NAME, TYPE, TIMESTART, DURATION, NUMBERHARVEST, POSITION, COMPLETE) " +
+            "VALUES ('TC1', 'Apple Tree', 0, '2020-01-01 00:00:00', 3, 0, '(0.0, -2.0, 0.0)', 0)");
         game.Do("hold -8 -4 1.5", "move -6 -3", "release", "click MovePanel/OK", "wait 1");
         Assert.Equal("(-8, -4, 0)", Game.Data.GetDataField().Single(f => f.ST == 1).POSITION);
         Assert.Equal(new Vector3(-8, -4, 0), Object.FindObjectOfType<Field>().transform.position);
+        game.Do("hold 0 -2 1.5", "move -6 -3", "release", "click MovePanel/OK", "wait 1");
+        Assert.Equal("(0.0, -2.0, 0.0)", Game.Data.GetAllTreeandBush().Single().POSITION);
     }
 
     [Fact]
@@ -61,14 +64,27 @@ public class MoveAndCameraTests
         Assert.Equal(new Vector2(1, -1), (Vector2)camera.transform.position);
         Assert.Equal(6, camera.orthographicSize);
 
-        game.Do("hold 1 -3 0.2", "move 4 -3");
-        float panned = camera.transform.position.x;
-        Assert.True(panned > 3); // the camera follows the finger
-        game.Do("release", "wait 1");
-        Assert.True(Mathf.Abs(camera.transform.position.x - panned) > 0.05f); // and glides on
-
         game.Do("pinch 0.5", "wait 0.5");
         Assert.True(camera.orthographicSize > 6);
+    }
+
+    [Fact]
+    public void TheWorldFollowsTheFingerGlidesOnAtAnyZoomAndStaysWithinTheLimits()
+    {
+        var game = new Game();
+        Transform camera = Camera.main.transform;
+        game.Do("hold 0 0 0.2", "move 5 0");
+        Assert.Equal(-5, camera.position.x, 1);        // the world moved with the finger
+        game.Do("release", "wait 2");
+        Assert.True(camera.position.x < -5.5f);        // and glides on the same way
+
+        game.Do("pinch 0.85", "wait 0.5");
+        float zoom = Camera.main.orthographicSize, x = camera.position.x;
+        Assert.True(zoom > 9);
+        game.Do($"hold {x} 2 0.2", $"move {x} -1");
+        Assert.Equal(3, camera.position.y, 1);         // the same reach at a wider zoom
+        for (int i = 0; i < 3; i++) game.Do($"hold {x} 3 0.2", $"move {x} -3", "release", "wait 2");
+        Assert.Equal(13 - (zoom - 2), camera.position.y, 3);
     }
 
     [Fact]
@@ -76,7 +92,7 @@ public class MoveAndCameraTests
     {
         var game = new Game();
         game.Do("tap 1 -1", "wait 0.5", "tap 1 -1", "wait 0.5", "tap -8 -4", "wait 1.5");
-        Assert.Equal(new Vector3(0, 0, -10), Camera.main.transform.position);
+        Assert.Equal(new Vector3(0, 0, -100), Camera.main.transform.position);
         Assert.Equal(7, Camera.main.orthographicSize);
     }
 }

@@ -48,6 +48,7 @@ public class OrderTests
         game.Do("tap 4 6", "wait 0.5", "click Order1", "click Delete", "wait 0.5");
         Assert.Equal(0, Order(1).ACTIVE);
         Assert.True(Game.Shown("Orders/NewOrder"));
+        Assert.False(OrderManager.Instance.tx_gold.gameObject.activeInHierarchy || OrderManager.Instance.tx_exp.gameObject.activeInHierarchy);
         game.Do("click BuyOrder", "wait 0.5");
         Assert.Equal(1, Order(1).ACTIVE);
         Assert.Equal(0, Game.Gem);

@@ -51,8 +51,9 @@ public class ShopTests
     public void DroppedOntoAnotherBuildingIsNotBuilt()
     {
         var game = new Game();
-        game.Do("click ShopButton", "drag M0 -6 -3", "wait 1");
+        game.Do("click ShopButton", "drag M0 -6 -3", "wait 1", "click ShopButton", "click TabTrees", "drag Tree1 -6 -3", "wait 1");
         Assert.Equal(3, Game.Data.GetDataField().Count);
+        Assert.Empty(Game.Data.GetAllTreeandBush());
         Assert.Equal(1000, Game.Gold);
     }
 

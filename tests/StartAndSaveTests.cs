@@ -51,8 +51,9 @@ public class StartAndSaveTests
         Assert.Equal(950, game.Saved<STORAGE>()[0].GOLD);
 
         game.Do("click ShopButton", "drag M0 6 -1", "wait 1");
-        game.Player.Pause(true);
+        game.Do("pause");
         Assert.Equal(940, game.Saved<STORAGE>()[0].GOLD);
+        game.Do("resume");
 
         game.Do("click ShopButton", "click TabTrees", "drag Tree1 -2 3", "wait 1", "quit");
         Assert.Equal(920, game.Saved<STORAGE>()[0].GOLD);

@@ -43,6 +43,8 @@ public class StorageTests
         Assert.Contains("HUD/Storage/Detail/Title: Axe", Details(game, "Items/Scroll/Grid/Item"));
         game.Do("click Items/Upgrade", "wait 0.5", "click UpgradePanel/Confirm", "wait 0.5");
         Assert.Contains("HUD/StorageDialog/Text: " + Game.Data.GetContent(14), game.Screen());
+        game.Do("wait 2");
+        Assert.False(Game.Shown("StorageDialog"));
         Assert.Equal(50, Game.Data.Getstorage().BARNSTORAGEMAX);
 
         game.Do("click Item1/BuyGem", "wait 0.5", "click UpgradePanel/Confirm", "wait 0.5");

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    /// <summary>Hook for the plug-in stand-ins: raised once a frame after Update, Invoke and coroutines.</summary>
+    /// <summary>Hook for the plug-in stand-ins: raised once a frame after Update, Invoke and coroutines, before LateUpdate.</summary>
     public static class EngineLoop
     {
         public static event Action LateFrame;
@@ -91,10 +91,13 @@ namespace UnityEngine
         {
             if (Building || go.isAsset) return;
             foreach (var g in Hierarchy(go).ToList())
-                foreach (var c in g.components.ToList()) if (c is MonoBehaviour mb && g.activeInHierarchy) WakeOrEnable(mb);
+                foreach (var c in g.components.ToList()) if (g.activeInHierarchy) WakeOrEnable(c);
         }
-        static void WakeOrEnable(MonoBehaviour mb)
+        // A script wakes or is enabled; an Animation plays its default clip (playAutomatically).
+        static void WakeOrEnable(Component c)
         {
+            if (c is Animation a && a.enabled && a.playAutomatically) a.Play();
+            if (!(c is MonoBehaviour mb)) return;
             if (!mb.awoken) Wake(mb); else if (mb.enabled) Enable(mb);
         }
         internal static void Deactivate(GameObject go)
@@ -132,7 +135,7 @@ namespace UnityEngine
             finally { Building = false; }
             foreach (var go in objects.ToList())
                 if (!go.destroyed && !go.isAsset && go.activeInHierarchy)
-                    foreach (var c in go.components.ToList()) if (c is MonoBehaviour mb && go.activeInHierarchy) WakeOrEnable(mb);
+                    foreach (var c in go.components.ToList()) if (go.activeInHierarchy) WakeOrEnable(c);
         }
 
         internal static void MarkAsset(GameObject go)
@@ -158,6 +161,8 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false);
             EngineLoop.RaiseLateFrame();
+            foreach (var mb in Behaviours().Where(b => b.started).ToList())
+                if (!mb.destroyed && mb.isActiveAndEnabled) Send(mb, "LateUpdate");
             RunCoroutines(true);
             foreach (var d in toDestroy.Where(d => d.time <= Time.time + 1e-4f).ToList())
             {
@@ -396,16 +401,23 @@ namespace UnityEngine
             foreach (var pair in now)
             {
                 string msg = contacts.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-                SendToObject(pair.Item1.gameObject, msg, pair.Item2);
-                SendToObject(pair.Item2.gameObject, msg, pair.Item1);
+                SendTrigger(pair.Item1, msg, pair.Item2);
+                SendTrigger(pair.Item2, msg, pair.Item1);
             }
             foreach (var pair in contacts.Where(p => !now.Contains(p)).ToList())
             {
-                if (!pair.Item1.destroyed) SendToObject(pair.Item1.gameObject, "OnTriggerExit2D", pair.Item2);
-                if (!pair.Item2.destroyed) SendToObject(pair.Item2.gameObject, "OnTriggerExit2D", pair.Item1);
+                if (!pair.Item1.destroyed) SendTrigger(pair.Item1, "OnTriggerExit2D", pair.Item2);
+                if (!pair.Item2.destroyed) SendTrigger(pair.Item2, "OnTriggerExit2D", pair.Item1);
             }
             contacts.Clear();
             contacts.UnionWith(now);
+        }
+
+        static void SendTrigger(Collider2D collider, string msg, Collider2D other)
+        {
+            SendToObject(collider.gameObject, msg, other);
+            var body = collider.attachedRigidbody;
+            if (body != null && body.gameObject != collider.gameObject) SendToObject(body.gameObject, msg, other);
         }
 
         static void MouseMessages()

@@ -157,8 +157,8 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => parentT is null ? localPosition : parentT.position + localPosition;
-            set => localPosition = parentT is null ? value : value - parentT.position;
+            get => parentT is null ? localPosition : parentT.position + Scaled(localPosition, parentT.lossyScale, false);
+            set => localPosition = parentT is null ? value : Scaled(value - parentT.position, parentT.lossyScale, true);
         }
         public Vector3 localEulerAngles
         {
@@ -175,6 +175,9 @@ namespace UnityEngine
                 return s;
             }
         }
+        static Vector3 Scaled(Vector3 v, Vector3 s, bool inverse) => inverse
+            ? new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z)
+            : new Vector3(v.x * s.x, v.y * s.y, v.z * s.z);
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root => parentT is null ? this : parentT.root;
         public int childCount => children.Count;

@@ -238,6 +238,11 @@ namespace UnityEngine
                 case "screen":
                     PrintScreen();
                     break;
+                case "pause":
+                case "resume":
+                    Pause(cmd == "pause");
+                    Frame();
+                    break;
                 case "quit":
                     Quit();
                     break;

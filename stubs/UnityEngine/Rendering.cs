@@ -35,31 +35,58 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         readonly System.Collections.Generic.Dictionary<string, AnimationClip> clips = new System.Collections.Generic.Dictionary<string, AnimationClip>();
+        int plays;
         public string current;
+        /// <summary>The default clip, played whenever the object is activated (playAutomatically).</summary>
+        public AnimationClip clip;
+        public bool playAutomatically = true;
         public void AddClip(AnimationClip clip, string newName) => clips[newName] = clip;
-        /// <summary>Plays a clip: its curves take their end values (only GameObject "m_IsActive" curves act here).</summary>
+        public bool Play() => clip != null && Play(clip, clip.name);
         public bool Play(string animation)
         {
             current = animation;
-            if (!clips.TryGetValue(animation, out var clip)) return false;
-            foreach (var (path, property, curve) in clip.curves)
+            return clips.TryGetValue(animation, out var played) && Play(played, animation);
+        }
+        /// <summary>Plays a clip: its curves take their start values now and their end values at the clip's end,
+        /// unless another clip is played first (only GameObject "m_IsActive" curves act here).</summary>
+        bool Play(AnimationClip played, string animation)
+        {
+            current = animation;
+            int play = ++plays;
+            Sample(played, false);
+            float end = Time.time + played.length;
+            System.Action atEnd = null;
+            atEnd = () =>
+            {
+                if (play == plays && Time.time < end - 1e-4f) return;
+                EngineLoop.LateFrame -= atEnd;
+                if (play == plays) Sample(played, true);
+            };
+            EngineLoop.LateFrame += atEnd;
+            return true;
+        }
+        void Sample(AnimationClip played, bool atEnd)
+        {
+            foreach (var (path, property, curve) in played.curves)
             {
                 var target = path == "" ? transform : transform.GetChild(path);
-                if (property == "m_IsActive" && target != null) target.gameObject.SetActive(curve.end != 0);
+                if (property == "m_IsActive" && target != null) target.gameObject.SetActive((atEnd ? curve.end : curve.start) != 0);
             }
-            return true;
         }
     }
     public class AnimationClip : Object
     {
         internal readonly System.Collections.Generic.List<(string, string, AnimationCurve)> curves = new System.Collections.Generic.List<(string, string, AnimationCurve)>();
         public bool legacy;
+        public float length => System.Linq.Enumerable.Max(curves, c => c.Item3.timeEnd);
         public void SetCurve(string relativePath, System.Type type, string propertyName, AnimationCurve curve) => curves.Add((relativePath, propertyName, curve));
     }
     public class AnimationCurve
     {
-        internal float end;
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => new AnimationCurve { end = value };
+        internal float start, end, timeEnd;
+        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => Linear(timeStart, value, timeEnd, value);
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+            => new AnimationCurve { start = valueStart, end = valueEnd, timeEnd = timeEnd };
     }
 
     public class AudioClip : Object { }

@@ -57,16 +57,25 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public bool orthographic = true;
         public static Camera main => Engine.Scene().Where(g => g.activeInHierarchy && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
-        float Unit => 2f * orthographicSize / Screen.height;
+        // World units per pixel at a depth: fixed for an orthographic camera, growing with the depth and the
+        // field of view for a perspective one. The camera looks along +z, turned about it by its rotation.
+        float Unit(float depth) => 2f * (orthographic ? orthographicSize : depth * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2)) / Screen.height;
+        Vector2 Turn(Vector2 v, float degrees)
+        {
+            float a = degrees * Mathf.Deg2Rad;
+            return new Vector2(v.x * Mathf.Cos(a) - v.y * Mathf.Sin(a), v.x * Mathf.Sin(a) + v.y * Mathf.Cos(a));
+        }
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
             var c = transform.position;
-            return new Vector3(c.x + (p.x - Screen.width / 2f) * Unit, c.y + (p.y - Screen.height / 2f) * Unit, c.z + p.z);
+            var v = Turn(new Vector2(p.x - Screen.width / 2f, p.y - Screen.height / 2f) * Unit(p.z), transform.eulerAngles.z);
+            return new Vector3(c.x + v.x, c.y + v.y, c.z + p.z);
         }
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             var c = transform.position;
-            return new Vector3((p.x - c.x) / Unit + Screen.width / 2f, (p.y - c.y) / Unit + Screen.height / 2f, p.z - c.z);
+            var v = Turn(new Vector2(p.x - c.x, p.y - c.y), -transform.eulerAngles.z) / Unit(p.z - c.z);
+            return new Vector3(v.x + Screen.width / 2f, v.y + Screen.height / 2f, p.z - c.z);
         }
         public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
     }
@@ -74,9 +83,20 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
+        // The Rigidbody2D on this object or the nearest parent: its object gets this collider's trigger messages too.
+        internal Rigidbody2D attachedRigidbody
+        {
+            get
+            {
+                for (var t = transform; t != null; t = t.parent) { var body = t.GetComponent<Rigidbody2D>(); if (body != null) return body; }
+                return null;
+            }
+        }
         internal virtual bool Contains(Vector2 p) => false;
         internal virtual bool Overlaps(Collider2D other) => false;
     }
+
+    public class Rigidbody2D : Component { }
 
     public class BoxCollider2D : Collider2D
     {

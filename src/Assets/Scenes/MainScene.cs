@@ -18,20 +18,27 @@ public static class MainScene
 
     public static void Build()
     {
-        GameObject cam = Go("Main Camera", null, new Vector3(0, 0, -10));
+        GameObject cam = Go("Main Camera", null, new Vector3(0, 0, -100)); // the depth that MoveDefault keeps
         cam.tag = "MainCamera";
         Camera camera = cam.AddComponent<Camera>();
         camera.orthographicSize = 7;
         CameraController cameraController = cam.AddComponent<CameraController>();
         cameraController.MainCamera = camera;
-        cameraController._camera = Go("Pan Camera", null, new Vector3(0, 0, -10)).AddComponent<Camera>();
-        cameraController._camera.orthographicSize = 7;
+        // The Pan Camera, turned half a turn: the camera moves against the finger, so the world follows it. At this
+        // distance its field of view, set from the zoom, spans as many units as the main camera shows.
+        GameObject panCamera = Go("Pan Camera", null, new Vector3(0, 0, -100 - 360 / Mathf.PI));
+        panCamera.transform.localEulerAngles = new Vector3(0, 0, 180);
+        cameraController._camera = panCamera.AddComponent<Camera>();
+        cameraController._camera.orthographic = false;
+        cameraController._camera.fieldOfView = camera.orthographicSize;
         // the project's script execution order: the camera sees the touch before moving and tapping use it
         Player.SetExecutionOrder(typeof(CameraController), 100);
         Player.SetExecutionOrder(typeof(MoveBuilding), 200);
         Player.SetExecutionOrder(typeof(SelectShelter), 300);
         cameraController.Boundaries = cam.AddComponent<ProCamera2DNumericBoundaries>();
-        cameraController.path = Path(cam, "Path", new Vector3(0, 0, -10), new Vector3(4, 2, -10), new Vector3(0, 0, -10));
+        cameraController.Boundaries.RightBoundary = cameraController.Boundaries.TopBoundary = 13; // fully zoomed out: one point
+        cameraController.Boundaries.LeftBoundary = cameraController.Boundaries.BottomBoundary = -13;
+        cameraController.path = Path(cam, "Path", new Vector3(0, 0, -100), new Vector3(4, 2, -100), new Vector3(0, 0, -100));
 
         GameObject managers = Go("Managers");
         managers.AddComponent<DataManager>();
@@ -47,6 +54,7 @@ public static class MainScene
         managers.AddComponent<GoogleAnalyticsV4>();
         hud = UI("HUD", null).transform;
         canvasWorld = UI("WorldCanvas", null).transform;
+        canvasWorld.localScale = new Vector3(0.01f, 0.01f, 1); // a world-space canvas: 100 canvas units a world unit
 
         // sounds
         sfx.music = managers.AddComponent<AudioSource>();
@@ -283,6 +291,9 @@ public static class MainScene
             item.tx_gem = item.bt_BuyGem.GetComponentInChildren<Text>(true);
         }
         storage.dialog = UI("StorageDialog", hud, false);
+        Animation shown = storage.dialog.AddComponent<Animation>(); // on each show the dialog stays two seconds
+        shown.clip = new AnimationClip { legacy = true };
+        shown.clip.SetCurve("", typeof(GameObject), "m_IsActive", AnimationCurve.Linear(0, 1, 2, 0));
         Label("Text", storage.dialog.transform);
         storage.dialogdetail = UI("Detail", window.transform, false);
         storage.tx_tile = Label("Title", storage.dialogdetail.transform);
@@ -442,8 +453,8 @@ public static class MainScene
         orders.tx_time.gameObject.SetActive(false);
         orders.tx_time.gameObject.AddComponent<TimeOrder>().tx_time = orders.tx_time;
         orders.tx_Location = Label("Location", panel);
-        orders.tx_gold = Label("Gold", panel);
-        orders.tx_exp = Label("Exp", panel);
+        orders.tx_gold = Label("Gold", orders.resources.transform);
+        orders.tx_exp = Label("Exp", orders.resources.transform);
         orders.iconLocation = Img("LocationIcon", panel);
         orders.bt_Buy = Btn("Deliver", panel, null);
         orders.bt_BuyOrder = Btn("BuyOrder", panel, null);
@@ -751,6 +762,7 @@ public static class MainScene
             tree.typeTree = id.StartsWith("TC") ? TypeTree.Trees : TypeTree.Bush;
             tree.IDBreak = id.StartsWith("TC") ? "S2" : "S4";
             tree.collider = Box(go, 1.5f, 1.5f);
+            go.AddComponent<Rigidbody2D>();
             tree.skeleton = go.AddComponent<SkeletonAnimation>();
             tree.statetree = new GameObject[5];
             for (int j = 0; j < 5; j++) tree.statetree[j] = Go("State" + j, go.transform);

@@ -56,6 +56,16 @@ public class MachineTests
     }
 
     [Fact]
+    public void PressingAQueuedProductShowsItsDetailsUntilTheFingerLifts()
+    {
+        var game = new Game(string.Format(Mill, 2));
+        game.Do("tap 0 0", "wait 0.5", "drag Products/Product1 0 0", "wait 0.5", "click Slot1/Icon");
+        IconPiWait icon = UnityEngine.Player.Find("Slot1/Icon").GetComponent<IconPiWait>();
+        Assert.Equal("Chicken Feed, Made in Feed Mill, 1m", string.Join(", ", icon.tx_NameProduct.text, icon.tx_Content.text, icon.tx_Time.text));
+        Assert.False(icon.tx_Time.transform.parent.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void FullQueueNeedsASlotBoughtWithGems()
     {
         var game = new Game("UPDATE STORAGE SET GEM = 3", string.Format(Mill, 2));

@@ -21,10 +21,10 @@ public class MoveAndCameraTests
 
         Transform silo = Player.Find("Silo").transform;
         game.Do("hold 8 4 1.5", "move 6 0", "release");
-        Assert.Equal(new Vector3(6, 1, 0), silo.position); // follows the touch
+        Assert.Equal(new Vector2(6, 1), (Vector2)silo.position); // follows the touch (SelectCross may bring it to the front: z)
         game.Do("click MovePanel/Cancel", "wait 1");
-        Assert.Equal(new Vector3(8, 4, 0), silo.position);
-        Assert.Equal("(8.0, 4.0, 0.0)", Game.Data.ListAllObject().Single(m => m.ID == "SILO").POSITION);
+        Assert.Equal(new Vector2(8, 4), (Vector2)silo.position);
+        Assert.StartsWith("(8.0, 4.0, ", Game.Data.ListAllObject().Single(m => m.ID == "SILO").POSITION);
     }
 
     [Fact]

@@ -50,11 +50,13 @@ public class SettingsAndPurchaseTests
     public void TheLanguageSwitchReloadsTheFarmInVietnamese()
     {
         var game = new Game();
+        Assert.Contains("HUD/ShopButton/Text: Shop", game.Screen()); // a static label, from its DIALOG row
         game.Do("click SettingButton", "click Setting/Sound", "click ShopButton", "click TabMachines",
             "drag F1 2 -8", "wait 0.5", "click SettingButton", "click Setting/TiengViet", "wait 1", "click SettingButton", "wait 0.5");
         string screen = game.Screen();
         Assert.Contains("HUD/Setting/Title: Cài đặt", screen);
         Assert.Contains("HUD/Setting/Sound/Text: Tắt", screen);
+        Assert.Contains("HUD/ShopButton/Text: Cửa hàng", screen);
         Assert.Equal("Không đủ kim cương", Game.Data.GetContent(19));
         Assert.True(SFXManager.Instance.sound.mute);
         Assert.Equal(950, Game.Gold);

@@ -37,6 +37,17 @@ public class ShopTests
     }
 
     [Fact]
+    public void HoldingAScrollArrowScrollsTheItemsThatWay()
+    {
+        var game = new Game();
+        RectTransform items = Object.FindObjectOfType<ShopController>().GetComponent<UnityEngine.UI.ScrollRect>().content;
+        game.Do("click ShopButton", "wait 0.5", "click ScrollRight");
+        Assert.True(items.offsetMin.x < 0);
+        game.Do("click ScrollLeft", "click ScrollLeft");
+        Assert.Equal(0, items.offsetMin.x); // no further than the first item
+    }
+
+    [Fact]
     public void TooLittleGoldShowsTheDialogAndBuildsNothing()
     {
         var game = new Game("UPDATE STORAGE SET GOLD = 40");

@@ -43,6 +43,7 @@ public static class MainScene
         managers.AddComponent<SelectOutlight>();
         managers.AddComponent<SelectShelter>();
         managers.AddComponent<SelectProduction>();
+        managers.AddComponent<SelectCross>();
         managers.AddComponent<AdsManager>();
         managers.AddComponent<GoogleAnalyticsV4>();
         hud = UI("HUD", null).transform;
@@ -89,6 +90,7 @@ public static class MainScene
         BuildAchievements(managers);
         BuildIAPAndSetting(managers, sfx);
         BuildMove(managers);
+        for (int i = 0; i < canvasWorld.childCount; i++) canvasWorld.GetChild(i).gameObject.AddComponent<AutoScale>(); // world panels keep their size on screen
         BuildPrefabs();
     }
 
@@ -101,7 +103,7 @@ public static class MainScene
         animation.AddClip(ActiveClip("Window", false), "Hideshop");
         ShopController shopController = shopRoot.AddComponent<ShopController>();
         GameObject shop = UI("Window", shopRoot.transform, false);
-        shopController.bt_shop = Btn("ShopButton", hud, null);
+        shopController.bt_shop = Translated(Btn("ShopButton", hud, null), 16);
         shopController.canvas_shop_wold = canvasWorld.gameObject;
         string[] tabs = { "Buildings", "Animals", "Machines", "Trees", "Bushes" };
         ToggleGroup group = shop.AddComponent<ToggleGroup>();
@@ -125,6 +127,16 @@ public static class MainScene
         shopController.arr_item_machine = ShopItems(shopController.arr_panel_shop[2], "F", 1, 14);
         shopController.arr_item_tree = ShopItems(shopController.arr_panel_shop[3], "Tree", 1, 22);
         shopController.arr_item_bush = ShopItems(shopController.arr_panel_shop[4], "Bush", 1, 22);
+        Translated(Label("Title", shop.transform), 16);
+        // the scroll arrows: holding one scrolls the window's items (its first child's) that way
+        ScrollRect scroll = shopRoot.AddComponent<ScrollRect>();
+        scroll.content = shop.GetComponent<RectTransform>();
+        foreach (float step in new[] { -10f, 10f })
+        {
+            ChangedValueCrollView arrow = Img(step < 0 ? "ScrollLeft" : "ScrollRight", shop.transform).gameObject.AddComponent<ChangedValueCrollView>();
+            arrow.scroll = scroll;
+            arrow.offef = step;
+        }
 
         // world-space popups: ResetCanvas hides every child of the canvas
         shopController.panel_shop_crop = UI("Seeds", canvasWorld, false);
@@ -188,6 +200,12 @@ public static class MainScene
         {
             PiWait piWait = UI("Slot" + (i + 1), shopController.panel_product.transform).AddComponent<PiWait>();
             piWait.iconProductWait = Img("Icon", piWait.transform).gameObject;
+            IconPiWait icon = piWait.iconProductWait.AddComponent<IconPiWait>();
+            icon.piWait = piWait;
+            GameObject detail = UI("Detail", icon.transform, false);
+            icon.tx_NameProduct = Label("Name", detail.transform);
+            icon.tx_Content = Label("Content", detail.transform);
+            icon.tx_Time = Label("Time", detail.transform);
             piWait.UseGame = Btn("UseGem", piWait.transform, null).gameObject;
             piWait.tx_Use_Gem = piWait.UseGame.GetComponentInChildren<Text>(true);
             piWait.BuyWait = Btn("BuyWait", piWait.transform, null).gameObject;
@@ -241,15 +259,16 @@ public static class MainScene
             ui.arr_tx_item[i] = Label("Text", ui.arr_icon_item[i].transform);
         }
         ui.tx_buy_gem = Label("Gem", ui.panel_buy.transform);
-        ui.bt_buy_ok = Btn("OK", ui.panel_buy.transform, null);
-        ui.bt_buy_cancel = Btn("Cancel", ui.panel_buy.transform, null);
+        ui.bt_buy_ok = Translated(Btn("OK", ui.panel_buy.transform, null), 2);
+        ui.bt_buy_cancel = Translated(Btn("Cancel", ui.panel_buy.transform, null), 3);
 
         ui.panel_levelup = UI("LevelUp", hud, false);
+        Translated(Label("Title", ui.panel_levelup.transform), 41);
         ui.tx_levelup_level = Label("Level", ui.panel_levelup.transform);
         ui.tx_levelup_gold = Label("Gold", ui.panel_levelup.transform);
         ui.tx_levelup_gem = Label("Gem", ui.panel_levelup.transform);
         ui.tx_levelup_item = Label("Items", ui.panel_levelup.transform);
-        ui.bt_levelup_continue = Btn("Continue", ui.panel_levelup.transform, null);
+        ui.bt_levelup_continue = Translated(Btn("Continue", ui.panel_levelup.transform, null), 37);
     }
 
     // ---------------- silo and barn: window, upgrade, sale ----------------
@@ -271,7 +290,7 @@ public static class MainScene
 
         storage.panelupgradestore = UI("UpgradePanel", window.transform);
         storage.Btback = Btn("Back", storage.panelupgradestore.transform, null);
-        storage.BtUpgrade = Btn("Confirm", storage.panelupgradestore.transform, null);
+        storage.BtUpgrade = Translated(Btn("Confirm", storage.panelupgradestore.transform, null), 12);
         storage.grid_item_upgrade = UI("Grid", UI("Scroll", storage.panelupgradestore.transform).transform);
         for (int i = 0; i < 3; i++)
         {
@@ -291,7 +310,7 @@ public static class MainScene
 
         Sale sale = window.AddComponent<Sale>();
         sale.panestorage = storage.panelshowitemstorage;
-        sale.btClearUp = Btn("Sell", storage.panelshowitemstorage.transform, null);
+        sale.btClearUp = Translated(Btn("Sell", storage.panelshowitemstorage.transform, null), 52);
         sale.panelclearup = UI("SellPanel", window.transform, false);
         Transform sell = sale.panelclearup.transform;
         ToggleGroup group = sale.panelclearup.AddComponent<ToggleGroup>();
@@ -312,10 +331,10 @@ public static class MainScene
         sale.tx_gold = Label("Gold", sale.panelproduct.transform);
         sale.btdecrease = Btn("Less", sale.panelproduct.transform, null);
         sale.btincrease = Btn("More", sale.panelproduct.transform, null);
-        sale.btSale = Btn("SellOK", sale.panelproduct.transform, null);
+        sale.btSale = Translated(Btn("SellOK", sale.panelproduct.transform, null), 31);
         sale.effect = UI("Effect", sell, false);
         sale.tx_effetNumber = Label("Gold", sale.effect.transform);
-        Btn("Back", sell, () => { sale.panelclearup.SetActive(false); sale.panestorage.SetActive(true); });
+        Translated(Btn("Back", sell, () => { sale.panelclearup.SetActive(false); sale.panestorage.SetActive(true); }), 13);
     }
 
     static void BuildPool(PoolManager pool)
@@ -356,6 +375,8 @@ public static class MainScene
 
         GameObject house = Go("MainHouse", null, new Vector3(0, 6, 0));
         Box(house, 4, 3);
+        house.AddComponent<SpriteRenderer>();
+        house.AddComponent<SetLayer>();
         MainHouse mainHouse = house.AddComponent<MainHouse>();
         mainHouse.panel = achievementsPanel = UI("Achievements", hud, false);
         mainHouse.title = Label("Title", mainHouse.panel.transform);
@@ -375,6 +396,7 @@ public static class MainScene
         ItemMapObject mapObject = go.AddComponent<ItemMapObject>();
         mapObject.ID = id;
         mapObject.drag = storage;
+        Body(go, 2).AddComponent<BodyStorage>().Storage = storage;
         return storage;
     }
 
@@ -383,10 +405,14 @@ public static class MainScene
     {
         GameObject board = Go("OrderBoard", null, new Vector3(4, 6, 0));
         Box(board, 2, 2);
+        board.AddComponent<SpriteRenderer>();
+        board.AddComponent<SetLayer>();
         board.AddComponent<OrderBoard>();
 
         GameObject truckGo = Go("Truck", null, new Vector3(4, 2, 0));
         Box(truckGo, 2, 1);
+        truckGo.AddComponent<MeshRenderer>();
+        truckGo.AddComponent<TruckPosAuto>();
         Trucks truck = truckGo.AddComponent<Trucks>();
         truck.postart = Go("TruckStart", null, new Vector3(-14, 2, 0)).transform;
         truck.pathstart = Path(truckGo, "PathStart", new Vector3(-14, 2, 0), new Vector3(4, 2, 0));
@@ -407,6 +433,7 @@ public static class MainScene
         orders.order = UI("Orders", hud, false);
         Transform panel = orders.order.transform;
         Btn("Close", panel, () => orders.order.SetActive(false));
+        Translated(Label("Title", panel), 17);
         orders.grid_itemorder = new ItemOrder[6];
         orders.gridorder = new GameObject[6];
         orders.grid_itemorderProduct = new ItemOrderProduct[6];
@@ -445,9 +472,9 @@ public static class MainScene
         orders.tx_gold = Label("Gold", panel);
         orders.tx_exp = Label("Exp", panel);
         orders.iconLocation = Img("LocationIcon", panel);
-        orders.bt_Buy = Btn("Deliver", panel, null);
-        orders.bt_BuyOrder = Btn("BuyOrder", panel, null);
-        orders.bt_DeleteOder = Btn("Delete", panel, null);
+        orders.bt_Buy = Translated(Btn("Deliver", panel, null), 51);
+        orders.bt_BuyOrder = Translated(Btn("BuyOrder", panel, null), 2);
+        orders.bt_DeleteOder = Translated(Btn("Delete", panel, null), 47);
         orders.dialogProduct = UI("ProductInfo", panel, false);
         orders.tx_Name = Label("Name", orders.dialogProduct.transform);
         orders.tx_Content = Label("Content", orders.dialogProduct.transform);
@@ -504,11 +531,14 @@ public static class MainScene
     {
         GameObject stall = Go("RoadsideShop", null, new Vector3(-8, 6, 0));
         Box(stall, 2, 2);
+        stall.AddComponent<SpriteRenderer>();
+        stall.AddComponent<SetLayer>();
         stall.AddComponent<CollapseShop>();
 
         GameObject panelGo = UI("Roadside", hud, false);
         Transform panel = panelGo.transform;
         Btn("Close", panel, () => panelGo.SetActive(false));
+        Translated(Label("Title", panel), 53);
         ShopInGame shop = managers.AddComponent<ShopInGame>();
         shop.panelShopingame = panelGo;
         shop.tx_timeremaining = Label("NewStockIn", panel);
@@ -534,8 +564,8 @@ public static class MainScene
         shop.icon = Img("Icon", shop.panelConfirmBuy.transform);
         shop.panelConfirmStock = UI("Restock", panel, false);
         shop.tx_title = Label("Title", shop.panelConfirmStock.transform);
-        shop.bt_stock = Btn("OK", shop.panelConfirmStock.transform, null);
-        shop.bt_newitem = Btn("NewStock", panel, null);
+        shop.bt_stock = Translated(Btn("OK", shop.panelConfirmStock.transform, null), 56);
+        shop.bt_newitem = Translated(Btn("NewStock", panel, null), 54);
         shop.Effect = UI("Effect", panel, false);
         shop.icon_effect = Img("Icon", shop.Effect.transform);
     }
@@ -545,12 +575,15 @@ public static class MainScene
     {
         GameObject wheelGo = Go("LuckyWheelStand", null, new Vector3(-4, 6, 0));
         Box(wheelGo, 2, 2);
+        wheelGo.AddComponent<SpriteRenderer>();
+        wheelGo.AddComponent<SetLayer>();
         Luckywheel wheel = wheelGo.AddComponent<Luckywheel>();
         wheel.panelLuckyWheel = UI("LuckyWheel", hud, false);
         Transform panel = wheel.panelLuckyWheel.transform;
+        Translated(Label("Title", panel), 22);
         wheel.itemcircle = UI("Wheel", panel).AddComponent<ItemCircle>();
-        wheel.btspin = Btn("Spin", panel, wheel.itemcircle.OnSpin);
-        wheel.bt_newspin = Btn("NewSpin", panel, null);
+        wheel.btspin = Translated(Btn("Spin", panel, wheel.itemcircle.OnSpin), 23);
+        wheel.bt_newspin = Translated(Btn("NewSpin", panel, null), 23);
         wheel.bt_newspin.gameObject.AddComponent<Animator>();
         wheel.tx_gem = Label("Gem", wheel.bt_newspin.transform);
         wheel.btnclose = Btn("Close", panel, null);
@@ -567,6 +600,7 @@ public static class MainScene
         Dailyday daily = managers.AddComponent<Dailyday>();
         daily.Paneldailyday = UI("Daily", hud, false);
         daily.Effect = UI("Effect", daily.Paneldailyday.transform);
+        Translated(Label("Title", daily.Paneldailyday.transform), 21);
         daily.arr_icon = new Image[28];
         for (int i = 0; i < 28; i++)
         {
@@ -575,7 +609,7 @@ public static class MainScene
             UI("Done", daily.arr_icon[i].transform, false);
         }
         daily.sp_gold = daily.sp_gem = daily.sp_exp = blank;
-        Btn("Continue", daily.Paneldailyday.transform, daily.Continues);
+        Translated(Btn("Continue", daily.Paneldailyday.transform, daily.Continues), 37);
     }
 
     // ---------------- achievements (the main house's panel) ----------------
@@ -596,7 +630,7 @@ public static class MainScene
             item.tx_exp = Label("Exp", go.transform);
             item.tx_gem = Label("Gem", go.transform);
             item.slide = Img("Bar", go.transform);
-            item.bt_receive = Btn("Receive", go.transform, item.Receive);
+            item.bt_receive = Translated(Btn("Receive", go.transform, item.Receive), 42);
             item.grid_star = new GameObject[3];
             for (int j = 0; j < 3; j++) item.grid_star[j] = UI("Star" + (j + 1), go.transform);
             achievements.grid_itemachievement[i] = item;
@@ -617,14 +651,14 @@ public static class MainScene
         iap.arr_gem = new List<int> { 20, 50, 120, 280, 650, 1600 };
         iap.arr_gem_price = new List<float> { 0.99f, 1.99f, 4.99f, 9.99f, 19.99f, 49.99f };
         iap.arr_prite_gold = iap.arr_prite_gem = Sprites(7);
-        iap.bt_buyGold = Btn("BuyGold", hud, null);
-        iap.bt_buyGem = Btn("BuyGem", hud, null);
+        iap.bt_buyGold = Translated(Btn("BuyGold", hud, null), 38);
+        iap.bt_buyGem = Translated(Btn("BuyGem", hud, null), 40);
         iap.panelIAP = UI("IAP", hud, false);
         Transform panel = iap.panelIAP.transform;
         iap.title = Label("Title", panel);
         iap.bt_continues = Btn("Close", panel, null);
-        Btn("GoldTab", panel, iap.IAPGold);
-        Btn("GemTab", panel, iap.IAPGem);
+        Translated(Btn("GoldTab", panel, iap.IAPGold), 38);
+        Translated(Btn("GemTab", panel, iap.IAPGem), 40);
         iap.arr_icon = new Image[6];
         iap.arr_itemIAP = new ItemIAP[6];
         iap.tx_namepackage = new Text[6];
@@ -644,7 +678,7 @@ public static class MainScene
 
         Setting setting = managers.AddComponent<Setting>();
         setting.sfx = sfx;
-        setting.btsetting = Btn("SettingButton", hud, null);
+        setting.btsetting = Translated(Btn("SettingButton", hud, null), 32);
         setting.panelsetting = UI("Setting", hud);
         setting.panelsetting.AddComponent<UIElement>();
         Transform s = setting.panelsetting.transform;
@@ -687,6 +721,7 @@ public static class MainScene
         f.sprite_current.AddComponent<SpriteRenderer>();
         f.sprite_harvest = Go("Ripe", field.transform);
         f.sprite_harvest.AddComponent<SkeletonAnimation>();
+        f.sprite_harvest.AddComponent<FieldAnimation>().AnimationHarvest = "harvest";
         f.sprite_harvest.SetActive(false);
         f.mehs = Go("Ground", field.transform).AddComponent<MeshRenderer>();
         f.outlight = outlight;
@@ -848,6 +883,13 @@ public static class MainScene
         Label("Text", go.transform);
         if (onClick != null) button.onClick.AddListener(onClick);
         return button;
+    }
+
+    // a label that no script sets, in the language of its DIALOG row (LoadText); a button's is its caption
+    static T Translated<T>(T label, int id) where T : Component
+    {
+        label.GetComponentInChildren<Text>(true).gameObject.AddComponent<LoadText>().ID = id;
+        return label;
     }
 
     static BoxCollider2D Box(GameObject go, float width, float height)

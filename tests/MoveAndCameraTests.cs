@@ -30,8 +30,7 @@ public class MoveAndCameraTests
     [Fact]
     public void OkOnAnotherBuildingPutsItBack()
     {
-        var game = new Game("INSERT INTO TREESANDBUSH (ID, NAME, TYPE, TIMESTART, DURATION, NUMBERHARVEST, POSITION, COMPLETE) " +
-            "VALUES ('TC1', 'Apple Tree', 0, '2020-01-01 00:00:00', 3, 0, '(0.0, -2.0, 0.0)', 0)");
+        var game = new Game(TreeTests.Ripe("TC1", "Apple Tree", 0));
         game.Do("hold -8 -4 1.5", "move -6 -3", "release", "click MovePanel/OK", "wait 1");
         Assert.Equal("(-8, -4, 0)", Game.Data.GetDataField().Single(f => f.ST == 1).POSITION);
         Assert.Equal(new Vector3(-8, -4, 0), Object.FindObjectOfType<Field>().transform.position);

@@ -4,7 +4,7 @@ using Xunit;
 public class TreeTests
 {
     // A ripe tree or bush in the save (planted long ago) at (0, -2).
-    static string Ripe(string id, string name, int type) =>
+    internal static string Ripe(string id, string name, int type) =>
         "INSERT INTO TREESANDBUSH (ID, NAME, TYPE, TIMESTART, DURATION, NUMBERHARVEST, POSITION, COMPLETE) " +
         $"VALUES ('{id}', '{name}', {type}, '2020-01-01 00:00:00', 3, 0, '(0.0, -2.0, 0.0)', 0)";
 

@@ -156,12 +156,13 @@ namespace UnityEngine
             }
             // Unity leaves the order of Update calls open; here the newest object updates first, after the
             // project's script execution order.
-            foreach (var mb in Behaviours().Where(b => b.started).Reverse().OrderBy(b => Order(b.GetType())).ToList())
+            var started = Behaviours().Where(b => b.started).Reverse().OrderBy(b => Order(b.GetType())).ToList();
+            foreach (var mb in started)
                 if (!mb.destroyed && mb.isActiveAndEnabled) Send(mb, "Update");
             RunInvokes();
             RunCoroutines(false);
             EngineLoop.RaiseLateFrame();
-            foreach (var mb in Behaviours().Where(b => b.started).ToList())
+            foreach (var mb in started)
                 if (!mb.destroyed && mb.isActiveAndEnabled) Send(mb, "LateUpdate");
             RunCoroutines(true);
             foreach (var d in toDestroy.Where(d => d.time <= Time.time + 1e-4f).ToList())

@@ -59,10 +59,11 @@ public class MachineTests
     public void PressingAQueuedProductShowsItsDetailsUntilTheFingerLifts()
     {
         var game = new Game(string.Format(Mill, 2));
-        game.Do("tap 0 0", "wait 0.5", "drag Products/Product1 0 0", "wait 0.5", "click Slot1/Icon");
-        IconPiWait icon = UnityEngine.Player.Find("Slot1/Icon").GetComponent<IconPiWait>();
-        Assert.Equal("Chicken Feed, Made in Feed Mill, 1m", string.Join(", ", icon.tx_NameProduct.text, icon.tx_Content.text, icon.tx_Time.text));
-        Assert.False(icon.tx_Time.transform.parent.gameObject.activeSelf);
+        game.Do("tap 0 0", "wait 0.5", "drag Products/Product1 0 0", "wait 0.5", "hold Slot1/Icon 0.5");
+        Assert.Contains("WorldCanvas/Products/Slot1/Icon/Detail/Name: Chicken Feed\nWorldCanvas/Products/Slot1/Icon/Detail/Content: Made in Feed Mill\nWorldCanvas/Products/Slot1/Icon/Detail/Time: 1m", game.Screen());
+        game.Do("release");
+        Assert.False(Game.Shown("Slot1/Icon/Detail"));
+        Assert.False(Game.Shown("Slot2/Icon")); // an empty slot has no product to press
     }
 
     [Fact]
@@ -71,8 +72,9 @@ public class MachineTests
         var game = new Game("UPDATE STORAGE SET GEM = 3", string.Format(Mill, 2));
         game.Do("tap 0 0", "wait 0.5");
         for (int i = 0; i < 3; i++) game.Do("drag Products/Product1 0 0", "wait 0.5");
-        Assert.Contains("HUD/Dialog/Text: No free production slot", game.Screen());
+        Assert.Contains("HUD/Dialog/Text: No free production slot\nHUD/Dialog/OK/Text: OK", game.Screen());
         Assert.Equal(2, Mill0.ingameproductWait.Count);
+        Assert.False(Game.Shown("Slot3/Icon")); // the slot that offers a place has no product to press
 
         game.Do("click HUD/Dialog/OK", "click Slot3/BuyWait", "wait 0.5", "drag Products/Product1 0 0", "wait 0.5");
         Assert.Equal(3, Mill0.ingameproduction.NUMBERWAIT);

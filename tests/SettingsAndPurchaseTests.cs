@@ -40,6 +40,7 @@ public class SettingsAndPurchaseTests
         Assert.Equal(0, setting.MUSIC);
         Assert.Equal(0, setting.SOUND);
 
+        Assert.Contains("HUD/Setting/Name: []\nHUD/Setting/NameOK/Text: OK", game.Screen()); // the name field, listed while empty
         game.Do("type Setting/Name Sunny Acres", "click Setting/NameOK", "click Setting/Music", "click Setting/Continue");
         Assert.Equal("Sunny Acres", Game.Data.Getstorage().NAME);
         Assert.False(SFXManager.Instance.music.mute);
@@ -55,6 +56,7 @@ public class SettingsAndPurchaseTests
             "drag F1 2 -8", "wait 0.5", "click SettingButton", "click Setting/TiengViet", "wait 1", "click SettingButton", "wait 0.5");
         string screen = game.Screen();
         Assert.Contains("HUD/Setting/Title: Cài đặt", screen);
+        Assert.Contains("HUD/Setting/English/Text: English\nHUD/Setting/TiengViet/Text: Tiếng Việt", screen);
         Assert.Contains("HUD/Setting/Sound/Text: Tắt", screen);
         Assert.Contains("HUD/ShopButton/Text: Cửa hàng", screen);
         Assert.Equal("Không đủ kim cương", Game.Data.GetContent(19));

@@ -41,9 +41,12 @@ public class ShopTests
     {
         var game = new Game();
         RectTransform items = Object.FindObjectOfType<ShopController>().GetComponent<UnityEngine.UI.ScrollRect>().content;
-        game.Do("click ShopButton", "wait 0.5", "click ScrollRight");
-        Assert.True(items.offsetMin.x < 0);
-        game.Do("click ScrollLeft", "click ScrollLeft");
+        game.Do("click ShopButton", "wait 0.5", "hold ScrollRight 0.2", "release");
+        float scrolled = items.offsetMin.x;
+        Assert.True(scrolled < 0);
+        game.Do("wait 0.5");
+        Assert.Equal(scrolled, items.offsetMin.x); // it stops when the finger lifts
+        game.Do("hold ScrollLeft 1", "release");
         Assert.Equal(0, items.offsetMin.x); // no further than the first item
     }
 

@@ -3,11 +3,13 @@ using Xunit;
 
 public class StorageTests
 {
-    // A finger held on an item of the list (pointer down, no up yet): its details.
+    // A finger held on an item of the list: its details, hidden when it lifts.
     static string Details(Game game, string item)
     {
-        Player.Find(item).GetComponent<ItemStorage>().OnPointerDown(null);
-        return game.Screen();
+        string screen = game.Do("hold " + item + " 0.5").Screen();
+        game.Do("release");
+        Assert.False(Game.Shown("HUD/Storage/Detail"));
+        return screen;
     }
 
     [Fact]

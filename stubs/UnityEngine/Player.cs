@@ -1,6 +1,6 @@
 // Stand-in of the Unity player (headless): loads scene 0 with the host's scene builder, runs frames at
-// Application.targetFrameRate, and plays touch-screen commands (tap, hold/move/release, pinch, click, drag,
-// type, key, wait, screen, quit), in real time (Main) or in simulated time (tests).
+// Application.targetFrameRate, and plays touch-screen commands (tap, hold/move/release on a point or a UI object,
+// pinch, click, drag, type, key, wait, screen, quit), in real time (Main) or in simulated time (tests).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -20,6 +20,8 @@ namespace UnityEngine
         readonly TextWriter output;
         readonly Stopwatch clock = new Stopwatch();
         Touch? held;
+        GameObject heldUI; // a UI object held by `hold NAME S`, until `release`
+        PointerEventData heldData;
         bool quit;
 
         public Player(Action buildScene, bool realTime = false, TextWriter output = null)
@@ -50,7 +52,7 @@ namespace UnityEngine
             Time.deltaTime = Step;
             Time.time += Step;
             Time.frameCount++;
-            Input.Set(touches ?? new List<Touch>(), onUI);
+            Input.Set(touches ?? new List<Touch>(), onUI || heldUI != null);
             Engine.Frame();
             Input.keyDown = KeyCode.None;
             if (realTime)
@@ -131,10 +133,19 @@ namespace UnityEngine
                 }
                 case "hold":
                 {
-                    var p = ToScreen(F(parts[1]), F(parts[2]));
+                    bool onUI = !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+                    var go = onUI ? Touchable(parts[1]) : null;
+                    if (onUI && go == null) break;
+                    var p = onUI ? UIScreen(go) : ToScreen(F(parts[1]), F(parts[2]));
+                    if (onUI)
+                    {
+                        heldData = new PointerEventData(EventSystem.current) { position = p, pressPosition = p, pointerPress = go };
+                        heldUI = EventSystem.touched = go;
+                        EventSystem.Execute<IPointerDownHandler>(go, h => h.OnPointerDown(heldData));
+                    }
                     held = T(p, TouchPhase.Began);
                     Frame(new List<Touch> { held.Value });
-                    Wait(F(parts[3]));
+                    Wait(F(parts[onUI ? 2 : 3]));
                     break;
                 }
                 case "move":
@@ -155,7 +166,9 @@ namespace UnityEngine
                     if (held == null) break;
                     var end = T(held.Value.position, TouchPhase.Ended);
                     held = null;
+                    if (heldUI != null) EventSystem.Execute<IPointerUpHandler>(heldUI, h => h.OnPointerUp(heldData));
                     Frame(new List<Touch> { end });
+                    EventSystem.touched = heldUI = null;
                     break;
                 }
                 case "pinch":
@@ -272,12 +285,17 @@ namespace UnityEngine
                 ?? scene.FirstOrDefault(g => g.name == name);
         }
 
-        /// <summary>Prints every active Text with its path: a text stand-in for the screen.</summary>
+        /// <summary>Prints every active Text, and each input field's text in brackets, with its path: a text stand-in
+        /// for the screen.</summary>
         public void PrintScreen()
         {
             foreach (var go in Engine.Scene().Where(g => g.activeInHierarchy))
+            {
                 foreach (var t in go.components.OfType<Text>())
                     if (t.enabled && !string.IsNullOrEmpty(t.text)) output.WriteLine(go.Path + ": " + t.text.Replace("\n", " "));
+                foreach (var f in go.components.OfType<InputField>())
+                    output.WriteLine(go.Path + ": [" + f.text + "]");
+            }
         }
     }
 }

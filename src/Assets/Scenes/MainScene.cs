@@ -214,6 +214,7 @@ public static class MainScene
             icon.tx_NameProduct = Label("Name", detail.transform);
             icon.tx_Content = Label("Content", detail.transform);
             icon.tx_Time = Label("Time", detail.transform);
+            piWait.iconProductWait.SetActive(false); // PiWait shows it when a product is queued (LoadSprite)
             piWait.UseGame = Btn("UseGem", piWait.transform, null).gameObject;
             piWait.tx_Use_Gem = piWait.UseGame.GetComponentInChildren<Text>(true);
             piWait.BuyWait = Btn("BuyWait", piWait.transform, null).gameObject;
@@ -254,7 +255,7 @@ public static class MainScene
         UIController ui = managers.AddComponent<UIController>();
         ui.panel_dialog = UI("Dialog", hud, false);
         ui.tx_dialog = Label("Text", ui.panel_dialog.transform);
-        ui.bt_dialog_ok = Btn("OK", ui.panel_dialog.transform, null);
+        ui.bt_dialog_ok = Btn("OK", ui.panel_dialog.transform, null, "OK");
 
         ui.panel_buy = UI("BuyDialog", hud, false);
         ui.tx_buy_title = Label("Title", ui.panel_buy.transform);
@@ -702,11 +703,11 @@ public static class MainScene
         setting.iconsound = setting.bt_sound.GetComponent<Image>();
         setting.sp_music = setting.sp_sound = Sprites(2);
         setting.tx_language = Label("Language", s);
-        setting.bt_language_english = Btn("English", s, null);
-        setting.bt_language_tiengviet = Btn("TiengViet", s, null);
+        setting.bt_language_english = Btn("English", s, null, "English");
+        setting.bt_language_tiengviet = Btn("TiengViet", s, null, "Tiếng Việt");
         setting.tx_changename = Label("ChangeName", s);
         setting.input_Name = UI("Name", s).AddComponent<InputField>();
-        setting.bt_continues_changedName = Btn("NameOK", s, null);
+        setting.bt_continues_changedName = Btn("NameOK", s, null, "OK");
         setting.bt_continues = Btn("Continue", s, null);
     }
 
@@ -887,12 +888,13 @@ public static class MainScene
         return image;
     }
 
-    static Button Btn(string name, Transform parent, UnityAction onClick)
+    // caption: a fixed text that no script or DIALOG row sets
+    static Button Btn(string name, Transform parent, UnityAction onClick, string caption = null)
     {
         GameObject go = UI(name, parent);
         go.AddComponent<Image>();
         Button button = go.AddComponent<Button>();
-        Label("Text", go.transform);
+        Label("Text", go.transform).text = caption ?? "";
         if (onClick != null) button.onClick.AddListener(onClick);
         return button;
     }

@@ -134,14 +134,15 @@ namespace UnityEngine
                 case "hold":
                 {
                     bool onUI = !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
-                    var go = onUI ? Touchable(parts[1]) : null;
-                    if (onUI && go == null) break;
-                    var p = onUI ? UIScreen(go) : ToScreen(F(parts[1]), F(parts[2]));
-                    if (onUI)
+                    Vector2 p;
+                    if (!onUI) p = ToScreen(F(parts[1]), F(parts[2]));
+                    else
                     {
-                        heldData = new PointerEventData(EventSystem.current) { position = p, pressPosition = p, pointerPress = go };
-                        heldUI = EventSystem.touched = go;
-                        EventSystem.Execute<IPointerDownHandler>(go, h => h.OnPointerDown(heldData));
+                        var go = Touchable(parts[1]);
+                        if (go == null) break;
+                        p = UIScreen(go);
+                        heldData = PressDown(go, p);
+                        heldUI = go;
                     }
                     held = T(p, TouchPhase.Began);
                     Frame(new List<Touch> { held.Value });
@@ -193,9 +194,7 @@ namespace UnityEngine
                     var go = Touchable(parts[1]);
                     if (go == null) break;
                     var p = UIScreen(go);
-                    var data = new PointerEventData(EventSystem.current) { position = p, pressPosition = p };
-                    EventSystem.touched = go;
-                    EventSystem.Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+                    var data = PressDown(go, p);
                     Frame(new List<Touch> { T(p, TouchPhase.Began) }, true);
                     Frame(new List<Touch> { T(p, TouchPhase.Stationary) }, true);
                     EventSystem.Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
@@ -210,9 +209,7 @@ namespace UnityEngine
                     if (go == null) break;
                     var from = UIScreen(go);
                     var to = ToScreen(F(parts[2]), F(parts[3]));
-                    var data = new PointerEventData(EventSystem.current) { position = from, pressPosition = from, pointerPress = go };
-                    EventSystem.touched = go;
-                    EventSystem.Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+                    var data = PressDown(go, from);
                     Frame(new List<Touch> { T(from, TouchPhase.Began) }, true);
                     var dragged = EventSystem.Execute<IBeginDragHandler>(go, h => h.OnBeginDrag(data)) ?? go;
                     data.pointerDrag = dragged;
@@ -267,6 +264,15 @@ namespace UnityEngine
 
         static Vector2 Vector2Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * t;
         static Vector2 UIScreen(GameObject go) => Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : Vector2.zero;
+
+        /// <summary>A finger down on a UI object at screen point p: it takes the touch and gets pointer down.</summary>
+        static PointerEventData PressDown(GameObject go, Vector2 p)
+        {
+            var data = new PointerEventData(EventSystem.current) { position = p, pressPosition = p, pointerPress = go };
+            EventSystem.touched = go;
+            EventSystem.Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+            return data;
+        }
 
         GameObject Touchable(string name)
         {

@@ -86,6 +86,16 @@ public class MachineTests
     }
 
     [Fact]
+    public void BuiltMachineWithAProductInTheQueueLoadsBuilt()
+    {
+        new Game(string.Format(Mill, 2), "INSERT INTO INGAMEPRODUCT (ID, STP, IDP, TIMESTART, COMPLETE, DURATION) " +
+            "VALUES ('P9', 1, 'F1', '" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "', 0, 60)");
+        Assert.Equal("P9", Mill0.ingameproductWait.Single().ID);
+        UnityEngine.Transform states = Mill0.grid_state.transform;
+        Assert.True(states.GetChild(2).gameObject.activeSelf && !states.GetChild(0).gameObject.activeSelf);
+    }
+
+    [Fact]
     public void ProductDoneByTimeWaitsWhileTheBarnIsFull()
     {
         var game = new Game("UPDATE STORAGE SET BARNSTORAGEMAX = 6", string.Format(Mill, 2),

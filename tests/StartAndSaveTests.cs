@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -39,6 +40,21 @@ public class StartAndSaveTests
         string screen = game.Screen();
         foreach (string bar in new[] { "Gold: 1234", "Gem: 56", "Level: 3", "Exp: 7 / 30", "Silo: 6/50", "Barn: 6/50" })
             Assert.Contains("HUD/" + bar + "\n", screen);
+    }
+
+    [Fact]
+    public void SavedPlacesLoadOnAPhoneWhoseLocaleWritesADecimalComma()
+    {
+        CultureInfo phone = (CultureInfo)CultureInfo.InvariantCulture.Clone(), before = CultureInfo.CurrentCulture;
+        phone.NumberFormat.NumberDecimalSeparator = ",";
+        phone.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = phone;
+        try
+        {
+            new Game("UPDATE MAPOBJECT SET POSITION = '(6.0, 3.0, 0.0)' WHERE ID = 'SILO'");
+            Assert.Equal(new Vector3(6, 3, 0), Player.Find("Silo").transform.position);
+        }
+        finally { CultureInfo.CurrentCulture = before; }
     }
 
     [Fact]

@@ -90,11 +90,15 @@ public class WheelAndDailyTests
         Assert.Equal(1, game.Saved<DAILYDAY>()[1].ACTIVE);
     }
 
-    [Fact]
-    public void TheFirstStartRecordsTheStartTimeWithoutAReward()
+    [Theory]
+    [InlineData(1)]
+    [InlineData(0)] // no day active yet
+    public void TheFirstStartRecordsTheStartTimeWithoutAReward(int firstDayActive)
     {
-        var game = new Game();
+        var game = new Game("UPDATE DAILYDAY SET ACTIVE = " + firstDayActive + " WHERE ST = 1");
         Assert.False(Game.Shown("HUD/Daily"));
+        Dailyday daily = UnityEngine.Object.FindObjectOfType<Dailyday>();
+        Assert.Equal("1", daily.arr_icon[0].transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text); // day 1: 1 gem
         Game.Data.SaveData();
         DateTime start = DateTime.Parse(game.Saved<DAILYDAY>()[0].TIME);
         Assert.True((DateTime.Now - start).TotalMinutes < 1);

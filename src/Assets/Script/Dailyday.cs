@@ -54,7 +54,7 @@ public class Dailyday : MonoBehaviour
             return;
         }
 
-        if (GenericSingletonClass<DataManager>.Instance.ListDailyActive().Count == 1 && string.IsNullOrEmpty(GenericSingletonClass<DataManager>.Instance.ListDailyActive()[0].TIME))
+        if (GenericSingletonClass<DataManager>.Instance.ListDailyActive().Count <= 1 && string.IsNullOrEmpty(GenericSingletonClass<DataManager>.Instance.ListDailyday()[0].TIME))
         {
             GenericSingletonClass<DataManager>.Instance.SaveDailyDayFirst();
             return;

@@ -16,11 +16,11 @@ public class SelectCross : MonoBehaviour
         RaycastHit2D[] hit = Physics2D.RaycastAll(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
         if (hit.Length > 1)
         {
+            int j = Random.Range(0, hit.Length);
             for (int i = 0; i < hit.Length; i++)
             {
                 GameObject gameObject = hit[i].collider.gameObject;
                 Vector3 pos = gameObject.transform.localPosition;
-                int j = Random.Range(0, hit.Length);
                 if (i == j)
                 {
                     gameObject.transform.localPosition = new Vector3(pos.x, pos.y, -20);

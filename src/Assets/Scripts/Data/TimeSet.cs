@@ -42,11 +42,11 @@ public class TimeSet {
             content = String.Format("{0}:{1}:{2}:{3}", dateupTo.Days, dateupTo.Hours, dateupTo.Minutes, 0);
         }
 
-        if (dateupTo.Days != 0)
+        if (dateupTo.Days > 0)
 			content = String.Format("{0} {1}",dateupTo.Days + " "+GenericSingletonClass<DataManager>.Instance.GetContent(43), dateupTo.Hours + " " +GenericSingletonClass<DataManager>.Instance.GetContent(44));
-		else if (dateupTo.Hours != 0)
+		else if (dateupTo.Hours > 0)
 			content =String.Format("{0} {1}", dateupTo.Hours + " "+GenericSingletonClass<DataManager>.Instance.GetContent(44), dateupTo.Minutes + " " +GenericSingletonClass<DataManager>.Instance.GetContent(45));
-		else if (dateupTo.Minutes != 0)
+		else if (dateupTo.Minutes > 0)
 			content =String.Format("{0} {1}", dateupTo.Minutes + " "+GenericSingletonClass<DataManager>.Instance.GetContent(45), dateupTo.Seconds + " " +GenericSingletonClass<DataManager>.Instance.GetContent(46));
 		else if (dateupTo.Seconds > 0)
             content = String.Format("{0}", dateupTo.Seconds + " " + GenericSingletonClass<DataManager>.Instance.GetContent(46));

@@ -703,11 +703,10 @@ public class DataManager : GenericSingletonClass<DataManager>
     }
     public void SaveDailyDayFirst()
     {
-        var begin = ls_dailyday.Where(x => x.ACTIVE == 1).FirstOrDefault();
-        ls_dailyday.Remove(begin);
+        var begin = ls_dailyday[0];
         begin.TIME = System.DateTime.Now.ToString();
         begin.ACTIVE = 1;
-        ls_dailyday.Add(begin);
+        ls_dailyday[0] = begin;
     }
     public bool CheckDayActive(int day)
     {

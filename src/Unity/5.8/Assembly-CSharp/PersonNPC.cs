@@ -177,7 +177,6 @@ public class PersonNPC : MonoBehaviour
 
     public void GiaoDichThanhCong()
     {
-        CancelInvoke();
         Debug.Log("Giao dich thanh cong, nhận thêm vàng và trừ số lượng vật phẩm trong kho đi ");
 
         if (!GenericSingletonClass<DataManager>.Instance.UpdateCenterStorage(npc.IDN, -npc.NUMBER))
@@ -185,6 +184,7 @@ public class PersonNPC : MonoBehaviour
             GenericSingletonClass<UIController>.Instance.ShowDialog(GenericSingletonClass<DataManager>.Instance.GetContent(24));
             return;
         }
+        CancelInvoke();
         GenericSingletonClass<GameManager>.Instance.UpdateGold(npc.GOLD);
         GenericSingletonClass<PoolManager>.Instance.EffecGold(transform.position, npc.GOLD);
         GenericSingletonClass<PoolManager>.Instance.EffectSeed(npc.IDN, transform.position,npc.NUMBER);

@@ -53,7 +53,7 @@ public class Drag : MonoBehaviour {
         }
     }
     public virtual void BeginDrag() {
-        if (count == 0) {
+        if (count == 0 && !isMove) {
             pos_Start = this.transform.position;
         }
         screenPoint = Camera.main.WorldToScreenPoint(this.transform.position);

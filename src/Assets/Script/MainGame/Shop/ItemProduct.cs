@@ -99,6 +99,7 @@ public class ItemProduct : DragUI, IPointerDownHandler, IPointerUpHandler
         {
             item.SetCollider(false);
         }
+        ls_collider.Clear();
     }
     void ShowItem()
     {
@@ -131,7 +132,7 @@ public class ItemProduct : DragUI, IPointerDownHandler, IPointerUpHandler
     }
     void CheckProduction()
     {
-        RaycastHit2D[] arrRaycastHit = Physics2D.RaycastAll(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.up);
+        RaycastHit2D[] arrRaycastHit = Physics2D.RaycastAll(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
         for (int i = 0; i < arrRaycastHit.Length; i++)
         {
             if (arrRaycastHit[i].collider != null)

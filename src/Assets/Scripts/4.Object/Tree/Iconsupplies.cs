@@ -36,7 +36,7 @@ public class Iconsupplies : DragUI
     #endregion
     void ConfirmEnemy()
     {
-        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.up);
+        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
         if (hit.collider != null)
         {
             ItemTree i = hit.collider.GetComponent<ItemTree>();

@@ -159,10 +159,11 @@ public class Sale : MonoBehaviour
         Invoke("DisEffect", 2);
         GenericSingletonClass<GameManager>.Instance.UpdateGold(numbercurrent * goldOneItem);
         GenericSingletonClass<DataManager>.Instance.UpdateCenterStorage(centerstorageCurrent.ID, -numbercurrent);
+        CENTERSTORAGE centerstorageSold = centerstorageCurrent;
         ConfirmStorage();
-        if (numbercurrent != centerstorageCurrent.Current)
+        if (centerstorageSold.Current != 0)
         {
-            ShowSaleItem(centerstorageCurrent);
+            ShowSaleItem(centerstorageSold);
         }
 
     }

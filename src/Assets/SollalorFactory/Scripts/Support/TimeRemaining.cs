@@ -68,13 +68,13 @@ public class TimeRemaining : MonoBehaviour
     {
         if (isUserDimond) return;
         if (!GenericSingletonClass<GameManager>.Instance.UpdateGem(-dimond)) return;
+        isUserDimond = true;
         Invoke("Execute", 0.05f);
         
     }
 
     private void Execute()
     {
-        isUserDimond = true;
         action();
         GenericSingletonClass<ShopController>.Instance.ResetCanvas();
     }

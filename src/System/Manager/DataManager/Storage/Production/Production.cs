@@ -282,7 +282,8 @@ public class Production : Drag, IBuildable, IRotate
         pRODUCTCURRENT = datamanager.GetProductByID(ingamproductcurrent.ID);
         timeset = new TimeSet();
         timeset.InitTimeSet(DateTime.Parse(ingamproductcurrent.TIMESTART), ingamproductcurrent.DURATION, NumberState);
-        StopAllCoroutines();
+        if (corotineManuafact != null)
+            StopCoroutine(corotineManuafact);
         corotineManuafact = CorotineManuafact();
         StartCoroutine(corotineManuafact);
     }

@@ -4,6 +4,7 @@ using Xunit;
 public class MachineTests
 {
     const string Mill = "INSERT INTO INGAMEPRODUCTION (ID, TIMESTART, TIMEBUILD, STATE, POSITION, NUMBERWAIT, ROTATE) VALUES ('F1', '2020-01-01 00:00:00', 1, {0}, '(0.0, 0.0, 0.0)', 2, 1)";
+    const string ChickenFeed = "INSERT INTO INGAMEPRODUCT (ID, STP, IDP, TIMESTART, COMPLETE, DURATION) VALUES ('P9', 1, 'F1', '{0}', 0, {1})";
 
     static Production Mill0 => UnityEngine.Object.FindObjectOfType<Production>();
 
@@ -88,8 +89,7 @@ public class MachineTests
     [Fact]
     public void BuiltMachineWithAProductInTheQueueLoadsBuilt()
     {
-        new Game(string.Format(Mill, 2), "INSERT INTO INGAMEPRODUCT (ID, STP, IDP, TIMESTART, COMPLETE, DURATION) " +
-            "VALUES ('P9', 1, 'F1', '" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "', 0, 60)");
+        new Game(string.Format(Mill, 2), string.Format(ChickenFeed, System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), 60));
         Assert.Equal("P9", Mill0.ingameproductWait.Single().ID);
         UnityEngine.Transform states = Mill0.grid_state.transform;
         Assert.True(states.GetChild(2).gameObject.activeSelf && !states.GetChild(0).gameObject.activeSelf);
@@ -99,7 +99,7 @@ public class MachineTests
     public void ProductDoneByTimeWaitsWhileTheBarnIsFull()
     {
         var game = new Game("UPDATE STORAGE SET BARNSTORAGEMAX = 6", string.Format(Mill, 2),
-            "INSERT INTO INGAMEPRODUCT (ID, STP, IDP, TIMESTART, COMPLETE, DURATION) VALUES ('P9', 1, 'F1', '2020-01-01 00:00:00', 0, 1)");
+            string.Format(ChickenFeed, "2020-01-01 00:00:00", 1));
         Assert.Single(Mill0.ingameproductDone);
         game.Do("tap 0 0", "wait 0.5");
         Assert.Contains("HUD/Dialog/Text: The barn is full!", game.Screen());

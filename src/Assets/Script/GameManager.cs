@@ -130,10 +130,10 @@ public class GameManager : GenericSingletonClass<GameManager>
     public bool CheckFullFieldStorage(string ID, int Number)
     {
         var storageMax = datamanager.Getstorage().FIELDSTORAGEMAX;
-        var siloItemMax = datamanager.CheckFullFieldStorage();
-        txm_NumberSilo = "" + siloItemMax;
+        var siloItemCount = datamanager.CheckFullFieldStorage();
+        txm_NumberSilo = "" + siloItemCount;
 
-        if (siloItemMax + Number > storageMax)
+        if (siloItemCount + Number > storageMax)
         {
             Debug.Log("Full Field storage");
             UIController.Instance.ShowDialog(datamanager.GetContent(8));
@@ -161,10 +161,10 @@ public class GameManager : GenericSingletonClass<GameManager>
     public bool CheckFullBarnStorage(string ID, int Number)
     {
         var storageMax = datamanager.Getstorage().BARNSTORAGEMAX;
-        var barnItemMax = datamanager.CheckFullBarnStorage();
-        txm_NumberBarn = "" + barnItemMax;
+        var barnItemCount = datamanager.CheckFullBarnStorage();
+        txm_NumberBarn = "" + barnItemCount;
 
-        if (barnItemMax + Number > storageMax)
+        if (barnItemCount + Number > storageMax)
         {
             Debug.Log("Full barn storage");
             UIController.Instance.ShowDialog(datamanager.GetContent(7));

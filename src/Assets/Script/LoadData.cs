@@ -95,12 +95,12 @@ public class LoadData : MonoBehaviour
 
     public void LoadDataTreeDeco()
     {
-        var Entree = DataManager.Instance.GetAllTreeDeco();
-        for (int i = 0; i < Entree.Count; i++)
+        var treeDecos = DataManager.Instance.GetAllTreeDeco();
+        for (int i = 0; i < treeDecos.Count; i++)
         {
-            GameObject tmp = Instantiate(Constant.GetItem(NameItemResources.TreeDeco.ToString(), Entree[i].ID)) as GameObject;
+            GameObject tmp = Instantiate(Constant.GetItem(NameItemResources.TreeDeco.ToString(), treeDecos[i].ID)) as GameObject;
             TreeDeco treeDeco = tmp.GetComponent<TreeDeco>();
-            treeDeco.Init(Entree[i]);
+            treeDeco.Init(treeDecos[i]);
         }
     }
 

@@ -60,34 +60,34 @@ public class ItemOrder : MonoBehaviour
         for (int i = 0; i < IDP.Length; i++)
         {
             int gem = 0;
-            CROP p = GenericSingletonClass<DataManager>.Instance.GetCrop(IDP[i]);
+            CROP crop = GenericSingletonClass<DataManager>.Instance.GetCrop(IDP[i]);
             Number.Add(int.Parse(IDN[i]));
             /* Get Data from IDp[i]*/
-            if (p != null)
+            if (crop != null)
             {
-                gem = p.Gem;
+                gem = crop.Gem;
                 IDProduct.Add(IDP[i]);
                 Gem.Add(gem);
-                ConfirmGoldAndExp(p.Gold, p.Exp);
-                Current.Add(GenericSingletonClass<DataManager>.Instance.GetCenterstorage(p.ID).Current);
+                ConfirmGoldAndExp(crop.Gold, crop.Exp);
+                Current.Add(GenericSingletonClass<DataManager>.Instance.GetCenterstorage(crop.ID).Current);
             }
-            GOOD h = GenericSingletonClass<DataManager>.Instance.GetGood(IDP[i]);
-            if (h != null)
+            GOOD good = GenericSingletonClass<DataManager>.Instance.GetGood(IDP[i]);
+            if (good != null)
             {
-                gem = h.Gem;
+                gem = good.Gem;
                 IDProduct.Add(IDP[i]);
                 Gem.Add(gem);
-                ConfirmGoldAndExp(h.PriceMax, h.ExpMax);
-                Current.Add(GenericSingletonClass<DataManager>.Instance.GetCenterstorage(h.ID).Current);
+                ConfirmGoldAndExp(good.PriceMax, good.ExpMax);
+                Current.Add(GenericSingletonClass<DataManager>.Instance.GetCenterstorage(good.ID).Current);
             }
-            PRODUCT d = GenericSingletonClass<DataManager>.Instance.GetProductByID(IDP[i]);
-            if (d != null)
+            PRODUCT product = GenericSingletonClass<DataManager>.Instance.GetProductByID(IDP[i]);
+            if (product != null)
             {
-                gem = d.Gem;
+                gem = product.Gem;
                 IDProduct.Add(IDP[i]);
                 Gem.Add(gem);
-                ConfirmGoldAndExp(d.Price, d.Exp);
-                Current.Add(GenericSingletonClass<DataManager>.Instance.GetCenterstorage(d.ID).Current);
+                ConfirmGoldAndExp(product.Price, product.Exp);
+                Current.Add(GenericSingletonClass<DataManager>.Instance.GetCenterstorage(product.ID).Current);
             }
 
             /* Confirm product current */

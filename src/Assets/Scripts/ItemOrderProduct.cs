@@ -15,8 +15,8 @@ public class ItemOrderProduct : MonoBehaviour
         icon.sprite = GenericSingletonClass<Configuration>.Instance.GetIconProduct(ID);
         Color cl = Current < Need ? new Color(0.88671875f, 0.51953125f, 0.51953125f, 1) : Color.white;
         tx_Current.color = cl;
-        bool b = Current < Need ? false : true;
-        tick.SetActive(b);
+        bool isEnough = Current < Need ? false : true;
+        tick.SetActive(isEnough);
         tx_Current.text = Current.ToString();
         tx_Need.text = Need.ToString();
     }

@@ -140,8 +140,8 @@ public class MoveManager : GenericSingletonClass<MoveManager>
             }
             if (drag != null)
             {
-                Vector2 vector2A = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                offer = new Vector2(vector2A.x - 0.5f, vector2A.y + 1) - (Vector2)drag.transform.position;
+                Vector2 touchPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                offer = new Vector2(touchPoint.x - 0.5f, touchPoint.y + 1) - (Vector2)drag.transform.position;
             }
         }
     }
@@ -184,15 +184,15 @@ public class MoveManager : GenericSingletonClass<MoveManager>
         EnMOve();
     }
 
-    public void StartConfirmMove(float time)
+    public void StartConfirmMove(float elapsed)
     {
         Vector2 location = (Vector2)drag.transform.position + offer;
         GenericSingletonClass<ShopController>.Instance.ResetCanvas(location);
         panelMove.SetActive(true);
         Move.SetActive(true);
         Rotation.SetActive(false);
-        slider.fillAmount = 0.5f - time;
-        if (0.5f - time < 0)
+        slider.fillAmount = 0.5f - elapsed;
+        if (0.5f - elapsed < 0)
         {
             EnMOve();
         }

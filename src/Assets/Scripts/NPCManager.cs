@@ -38,8 +38,8 @@ public class NPCManager : GenericSingletonClass<NPCManager>
             {
                 PlayerPrefs.SetString("NPCStart", "start");
                 PlayerPrefs.Save();
-                int ex = Random.Range(0, gridNPCpoint.transform.childCount);
-                StartCoroutine(gridNPCpoint.transform.GetChild(ex).GetComponent<PersonNPC>().MoveInHouse());
+                int index = Random.Range(0, gridNPCpoint.transform.childCount);
+                StartCoroutine(gridNPCpoint.transform.GetChild(index).GetComponent<PersonNPC>().MoveInHouse());
                 GenericSingletonClass<Achievements>.Instance.FriendlyNeighbor();
             }
             if (countNPC <= 1)

@@ -11,11 +11,11 @@ public class SetLayer : MonoBehaviour
 
    public void ChangedLayer()
     {
-        int a =-(int) transform.position.y;
+        int order =-(int) transform.position.y;
         
         foreach (var r in transform.GetComponentsInChildren<SpriteRenderer>(true))
         {
-            r.sortingOrder = a+ Layer + 1;
+            r.sortingOrder = order+ Layer + 1;
         }
     }
 }

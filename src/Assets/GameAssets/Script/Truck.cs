@@ -131,11 +131,11 @@ public class Trucks : MonoBehaviour
         yield return new WaitForSeconds(timeMove[5]);
         StartCoroutine(MoveInHouse());
     }
-    void SwitchStateTruck(int _i)
+    void SwitchStateTruck(int index)
     {
         for (int i = 0; i < StateStruck.Length; i++)
         {
-            if (i == _i)
+            if (i == index)
                 StateStruck[i].SetActive(true);
             else
                 StateStruck[i].SetActive(false);

@@ -32,9 +32,9 @@ public class TimeSet {
 
 	public string Remaining()
 	{
-		DateTime startTime = TimeStart.AddMinutes(Duration);
+		DateTime endTime = TimeStart.AddMinutes(Duration);
 
-		TimeSpan dateupTo = startTime.Subtract(DateTime.Now);
+		TimeSpan dateupTo = endTime.Subtract(DateTime.Now);
 
 		string content = String.Format("{0}:{1}:{2}:{3}", dateupTo.Days,dateupTo.Hours,dateupTo.Minutes,dateupTo.Seconds);
         if (dateupTo.Seconds < 0)
@@ -58,18 +58,18 @@ public class TimeSet {
 	}
 	public int RemainSeconds()
 	{
-        DateTime startTime = TimeStart.AddMinutes(Duration);
+        DateTime endTime = TimeStart.AddMinutes(Duration);
 
-		TimeSpan dateupTo = startTime.Subtract(DateTime.Now);
+		TimeSpan dateupTo = endTime.Subtract(DateTime.Now);
 
 		return (dateupTo.Days * 24 * 60 * 60) + (dateupTo.Hours * 60 * 60) + (dateupTo.Minutes * 60) + (dateupTo.Seconds);
 	}
 
 	public int Complete()
 	{
-        DateTime startTime = TimeStart.AddMinutes(Duration);
+        DateTime endTime = TimeStart.AddMinutes(Duration);
 
-		TimeSpan dateupTo = startTime.Subtract(DateTime.Now);
+		TimeSpan dateupTo = endTime.Subtract(DateTime.Now);
 
 		int totalseconds = (dateupTo.Days * 24 * 60 * 60) + (dateupTo.Hours * 60 * 60) + (dateupTo.Minutes * 60) + (dateupTo.Seconds);
 		return totalseconds;

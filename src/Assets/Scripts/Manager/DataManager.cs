@@ -271,11 +271,11 @@ public class DataManager : GenericSingletonClass<DataManager>
     }
     public bool UpdateCenterStorage(string ID, int number)
     {
-        var a = GetCenterstorage(ID);
-        if (a.Current + number >= 0)
+        var storage = GetCenterstorage(ID);
+        if (storage.Current + number >= 0)
         {
-            a.Current += number;
-            ls_centerstorage[a.ST - 1] = a;
+            storage.Current += number;
+            ls_centerstorage[storage.ST - 1] = storage;
             GenericSingletonClass<ShopController>.Instance.Start();
             GenericSingletonClass<OrderManager>.Instance.Init();
             return true;
@@ -320,13 +320,13 @@ public class DataManager : GenericSingletonClass<DataManager>
     /// <returns></returns>
     public int CheckFullFieldStorage()
     {
-        var Storgea = 0;
+        var total = 0;
         List<CENTERSTORAGE> ls = ListSilo();
         for (int i = 0; i < ls.Count; i++)
         {
-            Storgea += ls[i].Current;
+            total += ls[i].Current;
         }
-        return Storgea;
+        return total;
     }
     public List<CENTERSTORAGE> ListSilo()
     {
@@ -334,13 +334,13 @@ public class DataManager : GenericSingletonClass<DataManager>
     }
     public int CheckFullBarnStorage()
     {
-        var Storgea = 0;
+        var total = 0;
         List<CENTERSTORAGE> ls = ListBarn();
         for (int i = 0; i < ls.Count; i++)
         {
-            Storgea += ls[i].Current;
+            total += ls[i].Current;
         }
-        return Storgea;
+        return total;
     }
     public List<CENTERSTORAGE> ListBarn()
     {
@@ -490,12 +490,12 @@ public class DataManager : GenericSingletonClass<DataManager>
     {
         return ls_ingameproduction;
     }
-    public INGAMEPRODUCTION UpdateRotateProduct(INGAMEPRODUCTION ingameproduct)
+    public INGAMEPRODUCTION UpdateRotateProduct(INGAMEPRODUCTION ingameproduction)
     {
-        ls_ingameproduction.Remove(ingameproduct);
-        ingameproduct.ROTATE = ingameproduct.ROTATE * -1;
-        ls_ingameproduction.Add(ingameproduct);
-        return ingameproduct;
+        ls_ingameproduction.Remove(ingameproduction);
+        ingameproduction.ROTATE = ingameproduction.ROTATE * -1;
+        ls_ingameproduction.Add(ingameproduction);
+        return ingameproduction;
     }
     public INGAMEPRODUCTION UpdatePositionProductiong(INGAMEPRODUCTION ingamproduction, string position)
     {
@@ -506,9 +506,9 @@ public class DataManager : GenericSingletonClass<DataManager>
     }
     public void CreateProduct(string ID, string IDP, int STP, string TIMESTART, int COMPLETE, int DURATION)
     {
-        var v = new INGAMEPRODUCT(ID, IDP, STP, TIMESTART, COMPLETE, DURATION);
-        ls_ingamproduct.Add(v);
-        connectioningame.Insert(v);
+        var ingameproduct = new INGAMEPRODUCT(ID, IDP, STP, TIMESTART, COMPLETE, DURATION);
+        ls_ingamproduct.Add(ingameproduct);
+        connectioningame.Insert(ingameproduct);
     }
 
     public List<INGAMEPRODUCT> GetIngameProduct(string ID)
@@ -543,11 +543,11 @@ public class DataManager : GenericSingletonClass<DataManager>
     //TREESANDBUSH
     public TREESANDBUSH CreateTreesAndBush(string ID, string NAME, int TYPE, string TIMESTART, int DURATION, string POSITION)
     {
-        var v = new TREESANDBUSH(ID, NAME, TYPE, TIMESTART, DURATION, 0, POSITION, 0);
-        ls_treeandbush.Add(v);
-        connectioningame.Insert(v);
+        var treeandbush = new TREESANDBUSH(ID, NAME, TYPE, TIMESTART, DURATION, 0, POSITION, 0);
+        ls_treeandbush.Add(treeandbush);
+        connectioningame.Insert(treeandbush);
 
-        return v;
+        return treeandbush;
     }
     public TREESANDBUSH UpdateTreeAndBush(TREESANDBUSH treeandbush, string TIMESTART, int NumberHarvest, int Complete)
     {
@@ -611,21 +611,21 @@ public class DataManager : GenericSingletonClass<DataManager>
 
     public List<INGAMEORDER> DeleteOrder(int ST)
     {
-        var nr = ls_ingameorder.Where(x => x.ST == ST).FirstOrDefault();
-        nr.TIMESTART = System.DateTime.Now.ToString();
-        nr.ACTIVE = 0;
-        ls_ingameorder[ST - 1] = nr;
+        var ingameorder = ls_ingameorder.Where(x => x.ST == ST).FirstOrDefault();
+        ingameorder.TIMESTART = System.DateTime.Now.ToString();
+        ingameorder.ACTIVE = 0;
+        ls_ingameorder[ST - 1] = ingameorder;
         return ls_ingameorder;
     }
     public List<INGAMEORDER> UpdateOrder(int ST)
     {
         var data = ls_order.Where(x => x.LEVELMAX > GameManager.Instance.Level && x.LEVELMIN <= GameManager.Instance.Level).ToList();
         ORDER order = data[Random.Range(0, data.Count())];
-        var nrder = ls_ingameorder.Where(x => x.ST == ST).FirstOrDefault();
-        nrder.TIMESTART = System.DateTime.Now.ToString();
-        nrder.ID = order.ID;
-        nrder.ACTIVE = 1;
-        ls_ingameorder[ST - 1] = nrder;
+        var ingameorder = ls_ingameorder.Where(x => x.ST == ST).FirstOrDefault();
+        ingameorder.TIMESTART = System.DateTime.Now.ToString();
+        ingameorder.ID = order.ID;
+        ingameorder.ACTIVE = 1;
+        ls_ingameorder[ST - 1] = ingameorder;
         return ls_ingameorder;
     }
     //TRUCK
@@ -648,9 +648,9 @@ public class DataManager : GenericSingletonClass<DataManager>
         List<ENEMYDECO> ls = new List<ENEMYDECO>();
         for (int i = 0; i < parent.transform.childCount; i++)
         {
-            TreeDeco a = parent.transform.GetChild(i).GetComponent<TreeDeco>();
-            ENEMYDECO _ENEMYDECO = new ENEMYDECO(a.ID, a.transform.position.ToString(), a.IDBreak, 1);
-            ls.Add(_ENEMYDECO);
+            TreeDeco treeDeco = parent.transform.GetChild(i).GetComponent<TreeDeco>();
+            ENEMYDECO enemydeco = new ENEMYDECO(treeDeco.ID, treeDeco.transform.position.ToString(), treeDeco.IDBreak, 1);
+            ls.Add(enemydeco);
         }
         connectioningame.InsertAll(ls);
     }
@@ -710,18 +710,18 @@ public class DataManager : GenericSingletonClass<DataManager>
     }
     public bool CheckDayActive(int day)
     {
-        var a = ls_dailyday[day];
-        if (a.ACTIVE == 1)
+        var dailyday = ls_dailyday[day];
+        if (dailyday.ACTIVE == 1)
             return true;
         return false;
     }
     public DAILYDAY ReciveDailyday(int day)
     {
-        var a = ls_dailyday[day];
-        a.TIME = System.DateTime.Now.ToString();
-        a.ACTIVE = 1;
-        ls_dailyday[day] = a;
-        return a;
+        var dailyday = ls_dailyday[day];
+        dailyday.TIME = System.DateTime.Now.ToString();
+        dailyday.ACTIVE = 1;
+        ls_dailyday[day] = dailyday;
+        return dailyday;
     }
     //LuckyWheel
     public LUCKYWHEEL GetLuckywheel()
@@ -791,13 +791,13 @@ public class DataManager : GenericSingletonClass<DataManager>
     {
         for (int i = 0; i < ls_ID.Count; i++)
         {
-            var v = ls_shopingame.Where(x => x.ST == i + 1).FirstOrDefault();
-            v.ID = ls_ID[i];
-            v.NUMBER = ls_number[i];
-            v.GOLD = ls_gold[i];
-            v.GEM = ls_gem[i];
-            v.ISBUY = 0;
-            ls_shopingame[i] = v;
+            var shopingame = ls_shopingame.Where(x => x.ST == i + 1).FirstOrDefault();
+            shopingame.ID = ls_ID[i];
+            shopingame.NUMBER = ls_number[i];
+            shopingame.GOLD = ls_gold[i];
+            shopingame.GEM = ls_gem[i];
+            shopingame.ISBUY = 0;
+            ls_shopingame[i] = shopingame;
         }
     }
     public void BuyItem(SHOPINGAME shopingame)
@@ -825,10 +825,10 @@ public class DataManager : GenericSingletonClass<DataManager>
     }
 
     // update database
-    public IEnumerator UpdateObjectIngme(object b)
+    public IEnumerator UpdateObjectIngme(object data)
     {
         yield return new WaitForEndOfFrame();
-        connectioningame.Update(b);
+        connectioningame.Update(data);
     }
 
 }

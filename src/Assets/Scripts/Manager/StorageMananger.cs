@@ -191,8 +191,8 @@ public class StorageMananger : GenericSingletonClass<StorageMananger>
             if (i < ls.Count)
             {
                 grid_item_upgrade.transform.GetChild(i).gameObject.SetActive(true);
-                ItemUpgradestorage ii = grid_item_upgrade.transform.GetChild(i).GetComponent<ItemUpgradestorage>();
-                if(!ii.Init(ls[i]))
+                ItemUpgradestorage item = grid_item_upgrade.transform.GetChild(i).GetComponent<ItemUpgradestorage>();
+                if(!item.Init(ls[i]))
                 {
                     isUpgrade = false;
                 }

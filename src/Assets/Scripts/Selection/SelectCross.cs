@@ -19,15 +19,15 @@ public class SelectCross : MonoBehaviour
             int j = Random.Range(0, hit.Length);
             for (int i = 0; i < hit.Length; i++)
             {
-                GameObject gameObject = hit[i].collider.gameObject;
-                Vector3 pos = gameObject.transform.localPosition;
+                GameObject hitObject = hit[i].collider.gameObject;
+                Vector3 pos = hitObject.transform.localPosition;
                 if (i == j)
                 {
-                    gameObject.transform.localPosition = new Vector3(pos.x, pos.y, -20);
+                    hitObject.transform.localPosition = new Vector3(pos.x, pos.y, -20);
                 }
                 else
                 {
-                    gameObject.transform.localPosition = new Vector3(pos.x, pos.y, 0);
+                    hitObject.transform.localPosition = new Vector3(pos.x, pos.y, 0);
                 }
             }
         }

@@ -85,8 +85,8 @@ public class ShopInGame : GenericSingletonClass<ShopInGame>
     {
         DateTime dt = datetime.AddMinutes(90);
         TimeSpan ts = dt.Subtract(DateTime.Now);
-        int cal = ts.Days * 24 * 60 + ts.Hours * 60 + ts.Minutes;
-        if (cal < 0)
+        int minutesLeft = ts.Days * 24 * 60 + ts.Hours * 60 + ts.Minutes;
+        if (minutesLeft < 0)
         {
             datetime = DateTime.Now;
             PlayerPrefs.SetString(N_Date, DateTime.Now.ToString());

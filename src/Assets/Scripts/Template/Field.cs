@@ -137,7 +137,7 @@ public class Field : Drag, IBuildable, IRotate, IOutlight
         timeset.InitTimeSet(DateTime.Parse(ingamefield.TIMESTART), ingamefield.DURATION, NumberState);
         corotine = Corotine();
         StartCoroutine(corotine);
-        GenericSingletonClass<PoolManager>.Instance.EffectSeed(crop.ID, transform.position, (int)FieldState.Growing);
+        GenericSingletonClass<PoolManager>.Instance.EffectSeed(crop.ID, transform.position, 1);
     }
 
     private void Growing()
@@ -186,7 +186,7 @@ public class Field : Drag, IBuildable, IRotate, IOutlight
         ingamefield = datamanager.UpdateField(ingamefield, Field.ID, null, (int)FieldState.None, null, 0, transform.position.ToString());
         GenericSingletonClass<GameManager>.Instance.UpdateExp(crop.Exp);
         NumberStateOver = -1;
-        GenericSingletonClass<PoolManager>.Instance.EffectHarvest(crop.ID, transform.position, (int)FieldState.Harvest, crop.Exp,false);
+        GenericSingletonClass<PoolManager>.Instance.EffectHarvest(crop.ID, transform.position, 2, crop.Exp,false);
     }
     private void UserDimond()
     {

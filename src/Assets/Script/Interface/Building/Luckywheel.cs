@@ -67,13 +67,13 @@ public class Luckywheel : GenericSingletonClass<Luckywheel> {
                 ID_product.Add(randomproduct.ID);
             }
         }
-        List<CROP> shelter = new List<CROP>();
-        List<CROP> shelter_temp = DataManager.Instance.GetCrop(100);
-        while (shelter.Count < 3) {
-            CROP randomshelter = shelter_temp[Random.Range(0, shelter_temp.Count)];
-            if (!shelter.Contains(randomshelter)) {
-                shelter.Add(randomshelter);
-                ID_product.Add(randomshelter.ID);
+        List<CROP> crop = new List<CROP>();
+        List<CROP> crop_temp = DataManager.Instance.GetCrop(100);
+        while (crop.Count < 3) {
+            CROP randomcrop = crop_temp[Random.Range(0, crop_temp.Count)];
+            if (!crop.Contains(randomcrop)) {
+                crop.Add(randomcrop);
+                ID_product.Add(randomcrop.ID);
             }
         }
         for (int i = 0; i < ID_product.Count; i++) {

@@ -39,11 +39,11 @@ public class Iconsupplies : DragUI
         RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
         if (hit.collider != null)
         {
-            ItemTree i = hit.collider.GetComponent<ItemTree>();
+            ItemTree itemTree = hit.collider.GetComponent<ItemTree>();
 
-            if (i != null)
+            if (itemTree != null)
             {
-                if(!i.CheckID(ID))
+                if(!itemTree.CheckID(ID))
                 {
                     GenericSingletonClass<UIController>.Instance.ShowDialog(GenericSingletonClass<DataManager>.Instance.GetContent(27));
                     return;
@@ -52,16 +52,16 @@ public class Iconsupplies : DragUI
                 {
                     GenericSingletonClass<UIController>.Instance.ShowDialog(GenericSingletonClass<DataManager>.Instance.GetContent(28), GenericSingletonClass<DataManager>.Instance.GetContent(29),
                         ID,1, sUPPLIES.GEM,
-                        () => i.Breaker());
+                        () => itemTree.Breaker());
                     return;
                 }
-                i.Breaker();
+                itemTree.Breaker();
                 GenericSingletonClass<ShopController>.Instance.ResetCanvas();
             }
-            ItemTreeAndBush ii = hit.collider.GetComponent<ItemTreeAndBush>();
-            if (ii != null)
+            ItemTreeAndBush itemTreeAndBush = hit.collider.GetComponent<ItemTreeAndBush>();
+            if (itemTreeAndBush != null)
             {
-                if (!ii.CheckID(ID))
+                if (!itemTreeAndBush.CheckID(ID))
                 {
                     GenericSingletonClass<UIController>.Instance.ShowDialog(GenericSingletonClass<DataManager>.Instance.GetContent(27));
                     return;
@@ -70,10 +70,10 @@ public class Iconsupplies : DragUI
                 {
                     GenericSingletonClass<UIController>.Instance.ShowDialog(GenericSingletonClass<DataManager>.Instance.GetContent(28), GenericSingletonClass<DataManager>.Instance.GetContent(29),
                         ID,1, sUPPLIES.GEM,
-                        () => ii.Break());
+                        () => itemTreeAndBush.Break());
                     return;
                 }
-                ii.Break();
+                itemTreeAndBush.Break();
                 GenericSingletonClass<ShopController>.Instance.ResetCanvas();
             }
         }

@@ -190,13 +190,13 @@ public class TreeAndBush : Drag, IRotate
     {
         datamanager.UpdatePositionTreeAndBush(treesandbush, transform.position);
     }
-    private void SetState(int c)
+    private void SetState(int state)
     {
         for (int i = 0; i< 4; i++)
         {
             statetree[i].SetActive(false);
         }
-        statetree[c].SetActive(true);
+        statetree[state].SetActive(true);
     }
     private void SetStateComplete()
     {

@@ -99,10 +99,10 @@ public class Shelter : Drag, IBuildable
 
         if (animal.transform.childCount > 0)
         {
-            Animal a = animal.transform.GetChild(0).GetComponent<Animal>();
+            Animal firstAnimal = animal.transform.GetChild(0).GetComponent<Animal>();
             
-            GenericSingletonClass<ShopController>.Instance.ShowShopFeed(pointUI.transform.position, a.animal, GetAllAnimalInShel());
-            GenericSingletonClass<SFXManager>.Instance.PlaySoundAnimal(a.animal.ID);
+            GenericSingletonClass<ShopController>.Instance.ShowShopFeed(pointUI.transform.position, firstAnimal.animal, GetAllAnimalInShel());
+            GenericSingletonClass<SFXManager>.Instance.PlaySoundAnimal(firstAnimal.animal.ID);
         }
     }
     public List<Animal> GetAllAnimalInShel()
@@ -112,14 +112,14 @@ public class Shelter : Drag, IBuildable
     }
     public bool IsCheckNumberAnimalInBarn()
     {
-        bool a = false;
+        bool hasRoom = false;
         int AnimalCurrent = ingameshelter.NUMBERANIMAL;
         int AnimalMax = shelter.AnimalMax;
         if (AnimalCurrent < AnimalMax)
         {
-            a = true;
+            hasRoom = true;
         }
-        return a;
+        return hasRoom;
     }
     public bool CheckIDAnimalAndIDShelter(string IDAnimal)
     {

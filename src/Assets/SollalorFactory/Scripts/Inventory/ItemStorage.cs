@@ -14,17 +14,17 @@ public class ItemStorage : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     private string CovertTime(int time)
     {
         string nameday = GenericSingletonClass<DataManager>.Instance.GetContent(43);
-        string namemoon = GenericSingletonClass<DataManager>.Instance.GetContent(44);
-        string namesecon = GenericSingletonClass<DataManager>.Instance.GetContent(45);
+        string namehours = GenericSingletonClass<DataManager>.Instance.GetContent(44);
+        string nameminutes = GenericSingletonClass<DataManager>.Instance.GetContent(45);
         string timeStr = string.Empty;
         int day = time / (24 * 60);
-        int moon = (time - (day * 24 * 60)) / 60;
-        int secon = time - (day * 24 * 60) - (moon * 60);
-        if (day != 0) timeStr = day + " " + nameday + " " + moon + " " + namemoon + " " + secon + " " + namesecon;
-        else if (moon != 0) timeStr = moon + " " + namemoon + " " + secon + " " + namesecon;
+        int hours = (time - (day * 24 * 60)) / 60;
+        int minutes = time - (day * 24 * 60) - (hours * 60);
+        if (day != 0) timeStr = day + " " + nameday + " " + hours + " " + namehours + " " + minutes + " " + nameminutes;
+        else if (hours != 0) timeStr = hours + " " + namehours + " " + minutes + " " + nameminutes;
         else
         {
-            timeStr = secon + " " + namesecon;
+            timeStr = minutes + " " + nameminutes;
         }
         return timeStr;
     }

@@ -215,7 +215,7 @@ public class GameManager : GenericSingletonClass<GameManager>
         datamanager.UpdateStorage(listNextlevel[0].GOLD, listNextlevel[0].GEM, 1, -datamanager.Getstorage().EXP);
         datamanager.UpdateCenterStorage(listNextlevel);
         SFXManager.Instance.PlaySoundLevelUp();
-        GoogleAnalyticsV4.instance.LogEvent("Game Farm", "Level Up", "Level up complete", Level);
+        GoogleAnalyticsV4.instance.LogEvent(Constant.CATALOG_GA, Constant.ACTION, Constant.LABEL, Level);
     }
 
     #endregion

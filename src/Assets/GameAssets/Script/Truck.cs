@@ -39,12 +39,12 @@ public class Trucks : MonoBehaviour
         {
             CancelInvoke();
         }
-        if (TRUCK.STATE == 1)
+        if (TRUCK.STATE == (int)State.OUTHOUSE)
         {            
             StartStateInHouse();
 
         }
-        if(TRUCK.STATE == 0)
+        if(TRUCK.STATE == (int)State.INHOUSE)
         {
             transform.position = path[2].wps[1];
             if(TRUCK.GOLD != 0)
@@ -61,13 +61,13 @@ public class Trucks : MonoBehaviour
     {
         if (GenericSingletonClass<CameraController>.Instance.CheckCamera() || GenericSingletonClass<CameraController>.Instance.GetSpeed() || GenericSingletonClass<MoveBuilding>.Instance.GetIsDrag)
             return;
-        if (TRUCK.GOLD != 0 && TRUCK.STATE == 0)
+        if (TRUCK.GOLD != 0 && TRUCK.STATE == (int)State.INHOUSE)
         {
             GenericSingletonClass<GameManager>.Instance.UpdateGold(TRUCK.GOLD);
             GenericSingletonClass<GameManager>.Instance.UpdateExp(TRUCK.EXP);
             GenericSingletonClass<PoolManager>.Instance.EffecGold(transform.position, TRUCK.GOLD);
             GenericSingletonClass<PoolManager>.Instance.EffectStart(transform.position, TRUCK.EXP);
-            TRUCK = GenericSingletonClass<DataManager>.Instance.UpdateTruck(TRUCK, 0, 0, 0);
+            TRUCK = GenericSingletonClass<DataManager>.Instance.UpdateTruck(TRUCK, 0, 0, (int)State.INHOUSE);
             SwitchStateTruck(3 );
    
         }
@@ -112,7 +112,7 @@ public class Trucks : MonoBehaviour
         transform.position = path[2].wps[0];
         transform.DOPath(path[2].wps.ToArray(), timeMove[2], PathType.Linear).SetEase(Ease.Linear);
         yield return new WaitForSeconds(timeMove[2]);
-        TRUCK = GenericSingletonClass<DataManager>.Instance.UpdateTruck(TRUCK, TRUCK.GOLD, TRUCK.EXP, 0);
+        TRUCK = GenericSingletonClass<DataManager>.Instance.UpdateTruck(TRUCK, TRUCK.GOLD, TRUCK.EXP, (int)State.INHOUSE);
 
     }
     public IEnumerator MoveLeaveHouse()
@@ -143,7 +143,7 @@ public class Trucks : MonoBehaviour
     }
     public void GoBuyProduct(int gold, int exp)
     {
-        TRUCK = GenericSingletonClass<DataManager>.Instance.UpdateTruck(TRUCK, gold, exp, 1);
+        TRUCK = GenericSingletonClass<DataManager>.Instance.UpdateTruck(TRUCK, gold, exp, (int)State.OUTHOUSE);
         StartCoroutine(MoveLeaveHouse());
     }
     private void OnTriggerEnter2D(Collider2D collision)

@@ -51,10 +51,10 @@ public class DataManager : GenericSingletonClass<DataManager>
     public override void Awake()
     {
         if (PlayerPrefs.GetInt("Language") == 0)
-            connectionbase = new DataService("DatabaseEnglish.db")._connection;
+            connectionbase = new DataService(Constant.DATABASEENGLISH)._connection;
         if (PlayerPrefs.GetInt("Language") == 1)
-            connectionbase = new DataService("DatabaseTiengViet.db")._connection;
-        connectioningame = new DataService("DataInGame.db")._connection;
+            connectionbase = new DataService(Constant.DATABASETIENGVIET)._connection;
+        connectioningame = new DataService(Constant.DATAINGAME)._connection;
         Init();
         base.Awake();
     }

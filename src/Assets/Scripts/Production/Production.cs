@@ -153,7 +153,7 @@ public class Production : Drag, IBuildable, IRotate
         corotine = Corotine();
         StartCoroutine(corotine);
         ChangedLayer();
-        if (ingameproduction.STATE == 2)
+        if (ingameproduction.STATE == (int)ProductionState.Built)
         {
             UpdateListProduct();
             LoadProduct();
@@ -181,7 +181,7 @@ public class Production : Drag, IBuildable, IRotate
             }
 
             datamanager.UpdateCenterStorage(ID, 1);
-            ingameproduction = datamanager.CreateProduction(ID, System.DateTime.Now.ToString(), production.TimeBuilding, 0, transform.position.ToString(), production.NumberWaitStart);
+            ingameproduction = datamanager.CreateProduction(ID, System.DateTime.Now.ToString(), production.TimeBuilding, (int)ProductionState.Building, transform.position.ToString(), production.NumberWaitStart);
             timeset.InitTimeSet(DateTime.Parse(ingameproduction.TIMESTART), ingameproduction.TIMEBUILD, NumberState);
             corotine = Corotine();
             StartCoroutine(corotine);
@@ -189,16 +189,16 @@ public class Production : Drag, IBuildable, IRotate
     }
     private void ConfirmBuild()
     {
-        if (ingameproduction.STATE == 2)
+        if (ingameproduction.STATE == (int)ProductionState.Built)
         {
             ActiveState(ingameproduction.STATE);
             return;
         }
         if (NumberStateOver == NumberState)
         {
-            if(ingameproduction.STATE == 0)
+            if(ingameproduction.STATE == (int)ProductionState.Building)
             {
-                ingameproduction.STATE = 1;
+                ingameproduction.STATE = (int)ProductionState.BuildComplete;
                 ActiveState(ingameproduction.STATE);
             }    
             StopCoroutine(corotine);
@@ -206,7 +206,7 @@ public class Production : Drag, IBuildable, IRotate
         }
         if (NumberStateOver != timeset.GetStateToTime())
         {
-            ingameproduction.STATE = 0;
+            ingameproduction.STATE = (int)ProductionState.Building;
             NumberStateOver = timeset.GetStateToTime();
 
             ActiveState(ingameproduction.STATE);
@@ -233,7 +233,7 @@ public class Production : Drag, IBuildable, IRotate
         skeletonAnimation.state.SetAnimation(1, NameAnimationTouch, false);
         yield return new WaitForSeconds(1.5f);
         GenericSingletonClass<PoolManager>.Instance.EffectBuilding(this.transform.position);
-        ingameproduction = datamanager.UpdateStateProduction(ingameproduction, 2);
+        ingameproduction = datamanager.UpdateStateProduction(ingameproduction, (int)ProductionState.Built);
         ActiveState(ingameproduction.STATE);
         yield return new WaitForSeconds(1);
         NumberStateOver = -1;
@@ -242,7 +242,7 @@ public class Production : Drag, IBuildable, IRotate
     private void UseDiamondBuilComplete()
     {
         ingameproduction = datamanager.UpdateProduction(ingameproduction, ID, System.DateTime.Now.AddMinutes(-production.TimeBuilding - 10).ToString(),
-            ingameproduction.TIMEBUILD, 0, ingameproduction.POSITION, ingameproduction.NUMBERWAIT);
+            ingameproduction.TIMEBUILD, (int)ProductionState.Building, ingameproduction.POSITION, ingameproduction.NUMBERWAIT);
         timeset.InitTimeSet(DateTime.Parse(ingameproduction.TIMESTART), ingameproduction.TIMEBUILD, NumberState);
     }
 
@@ -356,7 +356,7 @@ public class Production : Drag, IBuildable, IRotate
 
     private bool CheckPiWaitAndProduct(string IDProduct)
     {
-        if (ingameproduction.STATE != 2) return false;
+        if (ingameproduction.STATE != (int)ProductionState.Built) return false;
 
         if (ingameproduction.NUMBERWAIT <= ingameproductWait.Count)
         {

@@ -125,13 +125,13 @@ public class Shelter : Drag, IBuildable
     {
 
         
-        if (ID == "M1" && IDAnimal != "A1") return false;
-        if (ID == "M2" && IDAnimal != "A2") return false;
-        if (ID == "M3" && IDAnimal != "A3") return false;
-        if (ID == "M4" && IDAnimal != "A4") return false;
-        if (ID == "M5" && IDAnimal != "A5") return false;
-        if (ID == "M6" && IDAnimal != "A6") return false;
-        if (ID == "M7" && IDAnimal != "A7") return false;
+        if (ID == Constant.IDChickenCoop && IDAnimal != Constant.IDChicken) return false;
+        if (ID == Constant.IDCowPasture && IDAnimal != Constant.IDCow) return false;
+        if (ID == Constant.IDPigPen && IDAnimal != Constant.IDPig) return false;
+        if (ID == Constant.IDSheepPasture && IDAnimal != Constant.IDSheep) return false;
+        if (ID == Constant.IDCGoat && IDAnimal != Constant.IDGoat) return false;
+        if (ID == Constant.IDDogHouse && IDAnimal != Constant.IDDog) return false;
+        if (ID == Constant.IDCatHouse && IDAnimal != Constant.IDCat) return false;
         return true;
     }
 

@@ -1,5 +1,4 @@
 using Spine.Unity;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class SpriteManager
@@ -67,10 +66,6 @@ public class SpriteManager
                 break;
         }
     }
-
-    private static Dictionary<string, int> pn;
-
-    private static Dictionary<string, int> pp;
 
     public SpriteManager(string ID)
     {

@@ -30,7 +30,7 @@ public class HarvestIconAnimal : DragUI
         {
             return;
         }
-        GameObject tmp = Instantiate(prefab) as GameObject;
+        GameObject tmp = Instantiate(prefab);
         tmp.GetComponent<HarvestAnimal>().Init(ID, false);
         isDrag = true;
         GenericSingletonClass<ShopController>.Instance.ResetCanvas();

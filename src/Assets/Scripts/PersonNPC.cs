@@ -154,7 +154,6 @@ public class PersonNPC : MonoBehaviour
                 pos = GenericSingletonClass<NPCManager>.Instance.RandomPositionIdle();
             }
             float scale = 0;
-            float time = 0;
             if (pos.x < transform.position.x)
             {
                 scale = 1;

@@ -5,8 +5,7 @@ public class ProductDone : MonoBehaviour
 {
     private void Start()
     {
-        int i = Random.Range(3, 6);
-        InvokeRepeating("OnTween",0,i);
+        InvokeRepeating("OnTween",0,Random.Range(3, 6));
     }
     public void Init(string IDproduct)
     {

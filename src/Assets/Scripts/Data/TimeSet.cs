@@ -77,7 +77,7 @@ public class TimeSet {
 
 	public float Slider()
 	{
-		float temp = (1f - ((float)Complete () / (float)(((float)Duration) * 60)));
+		float temp = (1f - ((float)Complete () / ((float)Duration * 60)));
 		if (temp <= 0 || temp >= 1) {
 			temp = 1;
 		}

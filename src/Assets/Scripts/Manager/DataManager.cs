@@ -174,8 +174,7 @@ public class DataManager : GenericSingletonClass<DataManager>
     //PRODUCT
     public List<PRODUCT> GetProductByIDP(string IDP)
     {
-        var v = ls_product.Where(x => x.IDP == IDP).ToList();
-        return v;
+        return ls_product.Where(x => x.IDP == IDP).ToList();
     }
     public PRODUCT GetProductByID(string ID)
     {

@@ -116,7 +116,7 @@ public class Production : Drag, IBuildable, IRotate
     }
     private void ShowUI()
     {
-        GenericSingletonClass<CameraController>.Instance.MoveTarget((Vector2)transform.position, DistanceX, DistanceY);
+        GenericSingletonClass<CameraController>.Instance.MoveTarget(transform.position, DistanceX, DistanceY);
         Vector3 vector = new Vector3(transform.position.x, transform.position.y + 3, transform.position.z);
         switch ((ProductionState)ingameproduction.STATE)
         {
@@ -451,13 +451,12 @@ public class Production : Drag, IBuildable, IRotate
         UpdateListProduct();
         LoadProduct();
         timeset.InitTimeSet(DateTime.Parse(ingamproductcurrent.TIMESTART), ingamproductcurrent.DURATION, NumberState);
-        Vector3 vector = new Vector3(transform.position.x, transform.position.y + 3, transform.position.z);
         Invoke("ShowProductionUseDiamond", 0.05f);
 
     }
     private void ShowProductionUseDiamond()
     {
-        GenericSingletonClass<CameraController>.Instance.MoveTarget((Vector2)transform.position, DistanceX, DistanceY);
+        GenericSingletonClass<CameraController>.Instance.MoveTarget(transform.position, DistanceX, DistanceY);
         Vector3 vector = new Vector3(transform.position.x, transform.position.y + 3, transform.position.z);
         switch ((ProductionState)ingameproduction.STATE)
         {
@@ -503,8 +502,6 @@ public class Production : Drag, IBuildable, IRotate
         {
             animator.Play(NameAnimationTouch);
         }
-        GameObject gObject = grid_state.transform.GetChild(2).gameObject;
-        Vector3 scale = gObject.transform.localScale;
     }
     private void AnimationSanxuat()
     {

@@ -41,13 +41,10 @@ public class Luckywheel : GenericSingletonClass<Luckywheel> {
         ID_product.Clear();
         int level = GameManager.Instance.Level;
         //Mặc định Vàng và kim cương
-        string temP = "GOLD";
-        ID_product.Add(temP);
-        string temG = "GEM";
-        ID_product.Add(temG);
+        ID_product.Add("GOLD");
+        ID_product.Add("GEM");
 
-        string temS = "S" + Random.Range(1, 12);
-        ID_product.Add(temS);
+        ID_product.Add("S" + Random.Range(1, 12));
         //Vật phẩm ngẫu nhiên
         List<GOOD> good = new List<GOOD>();
         List<GOOD> good_temp = DataManager.Instance.GetAllGood(100);

@@ -207,7 +207,7 @@ public class ItemShop : DragUI
             Debug.Log("Không có prefab " + folder + "/" + namePrefab);
             return false;
         }
-        GameObject tmp = Instantiate(prefab) as GameObject;
+        GameObject tmp = Instantiate(prefab);
         tmp.GetComponent<Drag>().ConfirmMoveStart(isRound);
         return true;
     }

@@ -107,8 +107,7 @@ public class Shelter : Drag, IBuildable
     }
     public List<Animal> GetAllAnimalInShel()
     {
-        List<Animal> list = animal.GetComponentsInChildren<Animal>().ToList();
-        return list;
+        return animal.GetComponentsInChildren<Animal>().ToList();
     }
     public bool IsCheckNumberAnimalInBarn()
     {
